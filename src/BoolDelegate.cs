@@ -1,0 +1,4 @@
+/// <summary>
+/// A distinct type from System.Func&lt;bool&gt;; the two do not convert.
+/// </summary>
+public delegate bool BoolDelegate ();

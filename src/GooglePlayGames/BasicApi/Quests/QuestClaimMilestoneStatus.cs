@@ -1,0 +1,43 @@
+namespace GooglePlayGames.BasicApi.Quests {
+
+    /// <summary>
+    /// Status codes for Milestone Claim Requests.
+    /// </summary>
+    public enum QuestClaimMilestoneStatus {
+        /// <summary>
+        /// Operation succeeded.
+        /// </summary>
+        Success = 0,
+
+        /// <summary>
+        /// Operation failed because input was bad.
+        /// </summary>
+        BadInput = 1,
+
+        /// <summary>
+        /// Operation failed because of an internal problem,
+        /// such as a network error.
+        /// </summary>
+        InternalError = 2,
+
+        /// <summary>
+        /// Operation failed because user is not authorized to access.
+        /// </summary>
+        NotAuthorized = 3,
+
+        /// <summary>
+        /// Operation timed out and failed.
+        /// </summary>
+        Timeout = 4,
+
+        /// <summary>
+        /// Milestone already claimed.
+        /// </summary>
+        MilestoneAlreadyClaimed = 5,
+
+        /// <summary>
+        /// Milestone claim failed.
+        /// </summary>
+        MilestoneClaimFailed = 6,
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// top is 0, the value of an unset field.
+/// </summary>
+public enum VerticalAnchor
+{
+	top, middle, bottom
+}
