@@ -556,8 +556,8 @@ public class HeroProgress
 	{
 		get
 		{
-			// Displayed range is stop distance plus attack range.
-			return string.Format("{0:#,0.##}", PlayerValueArray[(int)PlayerStat.StopDistance]+PlayerValueArray[(int)PlayerStat.Range]);
+			// Displayed range is targeting length plus attack range, the range the hero plays with.
+			return string.Format("{0:#,0.##}", PlayerValueArray[(int)PlayerStat.TargetingLength]+PlayerValueArray[(int)PlayerStat.AttackRange]);
 		}
 	}
 	

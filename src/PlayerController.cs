@@ -713,7 +713,7 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
         get {return playerValueArray.DeflectProjectileChance;}
     }
 
-    public float ReactionTime {
+    public override float ReactionTime {
         get {return playerValueArray.ReactionTime;}
     }
 

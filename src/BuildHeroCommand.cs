@@ -1,0 +1,7 @@
+/// <summary>
+/// Tells the server the player built the hero.
+/// </summary>
+public class BuildHeroCommand : RequestCommand
+{
+    public string heroName;
+}

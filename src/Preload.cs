@@ -1,0 +1,35 @@
+using GameServer;
+using Newtonsoft.Json;
+using UnityEngine;
+
+/// <summary>
+/// The first scene's script: loads the meta data and the player's account, fills the session,
+/// sets up the unlock listener both maps share, applies the player's settings (which schedules
+/// the local notifications) and opens the world map.
+/// </summary>
+public class Preload : MonoBehaviour
+{
+    void Start()
+    {
+        MetaData metaData = CacheData<MetaData>.Load();
+        metaData.DeriveData();
+        Session.metaData = metaData;
+
+        User user = JsonConvert.DeserializeObject<User>(Server.Login());
+        // An account without settings keeps the ones saved on this device.
+        if (user.settings == null)
+        {
+            user.settings = User.Settings;
+        }
+        Session.User = user;
+        Session.LeaderboardData = JsonConvert.DeserializeObject<LeaderboardData>(Server.Leaderboards());
+
+        // Created once the session is filled, since it takes its first snapshot of the locks.
+        UnlockListener unlockListener = new UnlockListener();
+        WorldMapController.UnlockListener = unlockListener;
+        RegionalMapController.UnlockListener = unlockListener;
+
+        user.RefreshUserSettings();
+        NavigationUtility.GoToWorldMap();
+    }
+}

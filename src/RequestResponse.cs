@@ -1,0 +1,6 @@
+/// <summary>
+/// The server's answer to one request.
+/// </summary>
+public class RequestResponse
+{
+}

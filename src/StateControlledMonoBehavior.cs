@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// A MonoBehaviour run by states: FixedUpdate and Update go to the current state. Setting State,
+/// even to the state already current, exits the old state, enters the new one and raises OnEnter.
+/// </summary>
+public class StateControlledMonoBehavior<S, C> : MonoBehaviour where S : ControllerState<C>
+{
+    public event VoidDelegate OnEnter = delegate { };
+
+    private S _state;
+
+    public S State {
+        get {return _state;}
+        set {
+            if (_state != null)
+                _state.Exit ();
+
+            _state = value;
+            _state.Enter ();
+            OnEnter ();
+        }
+    }
+
+    protected virtual void FixedUpdate ()
+    {
+        if (_state != null)
+            _state.FixedUpdate ();
+    }
+
+    protected virtual void Update ()
+    {
+        if (_state != null)
+            _state.Update ();
+    }
+}

@@ -1,0 +1,13 @@
+// Stands in for the ad service (Unity Ads): how showing an ad ended.
+namespace UnityEngine.Advertisements
+{
+    /// <summary>
+    /// The outcome of an ad.
+    /// </summary>
+    public enum ShowResult
+    {
+        Failed,
+        Skipped,
+        Finished
+    }
+}
