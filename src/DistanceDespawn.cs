@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Despawns its actor once it is farther from the hero than enemies spawn, so actors left behind
-/// or flown off do not stay in play.
+/// Despawns its actor once it is farther from the hero than EnemyConstants.despawnDistance, so
+/// actors left behind or flown off do not stay in play.
 /// </summary>
 public class DistanceDespawn : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class DistanceDespawn : MonoBehaviour
 		{
 			return;
 		}
-		if (Mathf.Abs(transform.position.x - GameController.playerController.transform.position.x) > EnemyConstants.Instance.spawnDistance)
+		if (Mathf.Abs(transform.position.x - GameController.playerController.transform.position.x) > EnemyConstants.Instance.despawnDistance)
 		{
 			actorController.Despawn();
 		}

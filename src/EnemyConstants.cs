@@ -9,6 +9,12 @@ public class EnemyConstants
     /// </summary>
     public float spawnDistance;
 
+    /// <summary>
+    /// How far from the player an actor left behind is despawned; beyond spawnDistance, so a
+    /// freshly spawned enemy stays while the player steps back.
+    /// </summary>
+    public float despawnDistance;
+
     public static EnemyConstants Instance
     {
         get

@@ -41,13 +41,13 @@ public class ExecuteQueue : MonoBehaviorSingleton<ExecuteQueue>
 	}
 
 	/// <summary>
-	/// The first queued executable of type T, or null.
+	/// The first queued executable of type T that is not the one running, or null.
 	/// </summary>
 	public T ExecutableOfType<T>() where T : class, Executable
 	{
 		foreach (Executable executable in executables)
 		{
-			if (executable is T)
+			if (executable is T && executable != running)
 			{
 				return (T)executable;
 			}

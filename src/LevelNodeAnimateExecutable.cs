@@ -1,61 +1,21 @@
 /// <summary>
-/// Plays a level node's unlock animation through ExecuteQueue. It reports done at once and cannot
-/// run while any dialog is active, so the animation is not hidden behind one.
+/// Plays a level node's unlock animation through ExecuteQueue, so the animation is not hidden
+/// behind a dialog.
 /// </summary>
-public class LevelNodeAnimateExecutable : Executable
+public class LevelNodeAnimateExecutable : ImmediateExecutable
 {
 	public LevelNodeController levelNodeController;
 
-	public LevelNodeAnimateExecutable(LevelNodeController levelNodeController)
+	public LevelNodeAnimateExecutable(LevelNodeController levelNodeController) : base(-1)
 	{
 		this.levelNodeController = levelNodeController;
 	}
 
-	void Executable.Execute()
+	public override void Execute()
 	{
 		// The node may already be destroyed, so a null reference is skipped.
 		if (levelNodeController == null) { return; }
 
 		levelNodeController.AnimateUnlock();
-	}
-
-	bool Executable.Completed
-	{
-		get
-		{
-			return true;
-		}
-	}
-
-	bool Executable.CanExecute
-	{
-		get
-		{
-			return !DialogController.DialogsActive;
-		}
-	}
-
-	bool Executable.PersistsBetweenScenes
-	{
-		get
-		{
-			return false;
-		}
-	}
-
-	bool Executable.ExecutesBetweenScenes
-	{
-		get
-		{
-			return false;
-		}
-	}
-
-	int Executable.Priority
-	{
-		get
-		{
-			return -1;
-		}
 	}
 }

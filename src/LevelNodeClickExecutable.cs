@@ -1,61 +1,20 @@
 /// <summary>
-/// Replays a level node click through ExecuteQueue. It reports done at once and cannot run while any
-/// dialog is active.
+/// Replays a level node click through ExecuteQueue.
 /// </summary>
-public class LevelNodeClickExecutable : Executable
+public class LevelNodeClickExecutable : ImmediateExecutable
 {
 	public LevelNodeController levelNodeController;
 
-	public LevelNodeClickExecutable(LevelNodeController levelNodeController)
+	public LevelNodeClickExecutable(LevelNodeController levelNodeController) : base(-1)
 	{
 		this.levelNodeController = levelNodeController;
 	}
 
-	void Executable.Execute()
+	public override void Execute()
 	{
 		// The node may already be destroyed, so a null reference is skipped.
 		if (levelNodeController == null) { return; }
 
 		levelNodeController.Clicked();
-	}
-
-	bool Executable.Completed
-	{
-		get
-		{
-			return true;
-		}
-	}
-
-	bool Executable.CanExecute
-	{
-		get
-		{
-			return !DialogController.DialogsActive;
-		}
-	}
-
-	bool Executable.PersistsBetweenScenes
-	{
-		get
-		{
-			return false;
-		}
-	}
-
-	bool Executable.ExecutesBetweenScenes
-	{
-		get
-		{
-			return false;
-		}
-	}
-
-	int Executable.Priority
-	{
-		get
-		{
-			return -1;
-		}
 	}
 }

@@ -11,7 +11,7 @@ public static class ParticleController
 	private const float particleLifetime = 2f;
 
 	/// <summary>
-	/// A null name plays nothing and gives null. With ignoreTimeScale the lifetime runs in real
+	/// A null name plays nothing and gives null. With ignoreTimeScale the lifetime runs in unscaled
 	/// time, so slow motion does not hold the effect longer.
 	/// </summary>
 	public static GameObject PlayParticle(string particleName, Vector3 position, bool ignoreTimeScale = false)
@@ -55,8 +55,8 @@ public static class ParticleController
 	{
 		if (ignoreTimeScale)
 		{
-			float endTime = Time.realtimeSinceStartup + particleLifetime;
-			while (Time.realtimeSinceStartup < endTime)
+			float endTime = Time.unscaledTime + particleLifetime;
+			while (Time.unscaledTime < endTime)
 			{
 				yield return null;
 			}

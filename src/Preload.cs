@@ -30,6 +30,8 @@ public class Preload : MonoBehaviour
         RegionalMapController.UnlockListener = unlockListener;
 
         user.RefreshUserSettings();
+        // The UI tutorials run on every map scene, the world map included, so their runner starts here.
+        _ = MonoBehaviorSingleton<UITutorialMasterController>.Instance;
         NavigationUtility.GoToWorldMap();
     }
 }

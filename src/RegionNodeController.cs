@@ -53,7 +53,9 @@ public class RegionNodeController : MonoBehaviour, Clickable
 
 			if(RegionDefinition.HasLevels)
 			{
-				GenericDialogController.ShowDialogWithMessage(StringUtility.Localize("_region_locked_levels_exist"));
+				RegionLockedDialogController regionLockedDialogController = DialogController.Get<RegionLockedDialogController>();
+				regionLockedDialogController.RegionDefinition = RegionDefinition;
+				regionLockedDialogController.Show();
 			}
 			else
 			{
