@@ -8,37 +8,11 @@ using Xunit;
 /// The battle's end and what surrounds it: winning, losing, pause, levelling up, endless waves, the
 /// debug billboard, stars, drops and time effects.
 /// </summary>
-public class BattleEndTests : GameTest
+public class BattleEndTests : BattleTest
 {
-	private static GameController Game
-	{
-		get { return GameController.gameController; }
-	}
-
-	private static PlayerController Hero
-	{
-		get { return GameController.playerController; }
-	}
-
 	private static ItemDefinition Coins
 	{
 		get { return MetaData.Instance.ItemDefinitionForName("coins"); }
-	}
-
-	/// <summary>
-	/// The Game scene for a level through the game's SceneController, the intro chain done; gives
-	/// the first enemy once wait seconds have run.
-	/// </summary>
-	private EnemyController Battle(string level, float wait)
-	{
-		UnityEngine.Random.InitState(5);
-		User.Instance.tutorialsCompleted.Add("intro");
-		Session.LevelDefinition = MetaData.Instance.levelDefinitions[level];
-		Session.RegionDefinition = MetaData.Instance.regionDefinitions["forest"];
-		Session.GameDifficultyDefinition = MetaData.Instance.gameDifficultyDefinitions[1];
-		MonoBehaviorSingleton<SceneController>.Instance.LoadGameScene();
-		Run("wait " + wait);
-		return Object.FindObjectOfType<EnemyController>();
 	}
 
 	/// <summary>

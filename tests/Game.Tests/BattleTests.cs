@@ -8,34 +8,8 @@ using Xunit;
 /// The battle: a level fought with taps, auto-play, a module's ability, goals and segments, the
 /// combat rules and the value arrays.
 /// </summary>
-public class BattleTests : GameTest
+public class BattleTests : BattleTest
 {
-	private static GameController Game
-	{
-		get { return GameController.gameController; }
-	}
-
-	private static PlayerController Hero
-	{
-		get { return GameController.playerController; }
-	}
-
-	/// <summary>
-	/// The Game scene for a level through the game's SceneController, the intro chain done; gives
-	/// the first enemy once wait seconds have run.
-	/// </summary>
-	private EnemyController Battle(string level, float wait)
-	{
-		UnityEngine.Random.InitState(5);
-		User.Instance.tutorialsCompleted.Add("intro");
-		Session.LevelDefinition = MetaData.Instance.levelDefinitions[level];
-		Session.RegionDefinition = MetaData.Instance.regionDefinitions["forest"];
-		Session.GameDifficultyDefinition = MetaData.Instance.gameDifficultyDefinitions[1];
-		MonoBehaviorSingleton<SceneController>.Instance.LoadGameScene();
-		Run("wait " + wait);
-		return Object.FindObjectOfType<EnemyController>();
-	}
-
 	/// <summary>
 	/// Puts an actor one unit deep so that gap lies between its edge and the hero's, on his right.
 	/// </summary>
