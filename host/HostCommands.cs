@@ -153,6 +153,20 @@ public class HostCommands
 				output.WriteLine("sent " + words[2] + " to " + target.name);
 			}
 		}
+		else if (command == "level" && count == 2)
+		{
+			// As a level node's click would, for any level; the endless level has no node.
+			LevelDefinition levelDefinition = MetaData.Instance.levelDefinitions.ValueForKey(words[1]);
+			if (levelDefinition == null)
+			{
+				output.WriteLine("no level named " + words[1]);
+			}
+			else
+			{
+				DialogController.Get<LevelInfoDialogController>().ShowWithLevelDefinition(levelDefinition);
+				Engine.Advance(StepSeconds);
+			}
+		}
 		else
 		{
 			output.WriteLine("unknown command: " + string.Join(" ", words));

@@ -128,7 +128,9 @@ public class BattleEndTests : BattleTest
 	public void EndlessLevelShowsWavesAndScoreAndPaysEachWavesBonus()
 	{
 		Boot();
-		Battle("endless", 2f);
+		UnityEngine.Random.InitState(5);
+		Assert.Contains("opened LevelInfoDialogController: Endless Waves", Run("click RegionNode", "level endless"));
+		Assert.Contains("scene: Game", Run("press PlayButton", "wait 2"));
 		string hud = Run("show TopRightHud");
 		Assert.Contains("WaveText \"1\"", hud);
 		Assert.Contains("inactive: Stars, GameDifficultyText", hud);
