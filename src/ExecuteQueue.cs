@@ -41,13 +41,13 @@ public class ExecuteQueue : MonoBehaviorSingleton<ExecuteQueue>
 	}
 
 	/// <summary>
-	/// The first queued executable of type T that is not the one running, or null.
+	/// The first queued executable of type T, the one running included, or null.
 	/// </summary>
 	public T ExecutableOfType<T>() where T : class, Executable
 	{
 		foreach (Executable executable in executables)
 		{
-			if (executable is T && executable != running)
+			if (executable is T)
 			{
 				return (T)executable;
 			}

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Announces a hero's level-up. Level-ups happen in battle, so HeroLeveledUp only keeps them;
-/// ShowIfAble, called by the maps, queues one dialog per kept level-up and forgets them.
+/// ShowIfAble, called by the maps, queues one dialog per kept level-up, which is forgotten once its
+/// dialog shows, so a scene load that drops the queued dialog leaves it for the next map.
 /// </summary>
 public class LevelUpDialogController : DialogController
 {
@@ -49,11 +50,13 @@ public class LevelUpDialogController : DialogController
 			HeroProgress heroProgress = pair.Key;
 			int previousLevel = pair.Value;
 			LevelUpDialogController controller = Get<LevelUpDialogController>();
-			VoidDelegate action = () => controller.ShowWithHeroProgress(heroProgress, previousLevel);
+			VoidDelegate action = () =>
+			{
+				previousLevels.Remove(heroProgress);
+				controller.ShowWithHeroProgress(heroProgress, previousLevel);
+			};
 			MonoBehaviorSingleton<ExecuteQueue>.Instance.Enqueue(new DialogExecutable(controller, action));
 		}
-
-		previousLevels.Clear();
 	}
 
 	/// <summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The first scene's script: loads the meta data and the player's account, fills the session,
-/// sets up the unlock listener both maps share, applies the player's settings (which schedules
+/// sets up each map's unlock listener, applies the player's settings (which schedules
 /// the local notifications) and opens the world map.
 /// </summary>
 public class Preload : MonoBehaviour
@@ -24,10 +24,10 @@ public class Preload : MonoBehaviour
         Session.User = user;
         Session.LeaderboardData = JsonConvert.DeserializeObject<LeaderboardData>(Server.Leaderboards());
 
-        // Created once the session is filled, since it takes its first snapshot of the locks.
-        UnlockListener unlockListener = new UnlockListener();
-        WorldMapController.UnlockListener = unlockListener;
-        RegionalMapController.UnlockListener = unlockListener;
+        // Created once the session is filled, since each takes its first snapshot of the locks.
+        // Each map clears what it has announced, so each keeps its own record.
+        WorldMapController.UnlockListener = new UnlockListener();
+        RegionalMapController.UnlockListener = new UnlockListener();
 
         user.RefreshUserSettings();
         // The UI tutorials run on every map scene, the world map included, so their runner starts here.

@@ -125,6 +125,28 @@ public class BattleEndTests : BattleTest
 	}
 
 	[Fact]
+	public void ALevelUpInTheBattleThatOpensARegionShowsOnTheWorldMap()
+	{
+		Boot();
+		foreach (string level in new string[] { "1", "2", "3" })
+		{
+			User.Instance.UpdateLevelProgress(level, 1, 3, 10, 0, 0);
+		}
+		User.Instance.UITutorialsCompleted.UnionWith(MetaData.Instance.uiTutorialDefinitions.Keys);
+		User.Instance.tutorialsCompleted.Add("shooter");
+		Battle("4", 2f);
+		Game.IncreaseExperience(100);
+		Hero.playerValueArray.SetAdder(PlayerStat.Strength, 100f, this);
+		string fought = "";
+		for (int i = 0; i < 40 && GameController.InGame; i++)
+		{
+			fought += Run("tap right", "wait 0.5", "tap left", "wait 0.5");
+		}
+		Assert.Contains("The Red Desert is now open!", fought);
+		Assert.Contains("opened LevelUpDialogController", Run("press OkButton"));
+	}
+
+	[Fact]
 	public void EndlessLevelShowsWavesAndScoreAndPaysEachWavesBonus()
 	{
 		Boot();

@@ -52,7 +52,7 @@ public class BattleTests : BattleTest
 			User.Instance.UpdateLevelProgress(level, 1, 3, 10, 0, 0);
 		}
 		User.Instance.UITutorialsCompleted.UnionWith(new string[] { "DailyMysteryTutorial", "CollectQuestTutorial" });
-		Assert.Contains("autoplay_1", Run("click RegionNode", "press CloseButton", "press CloseButton", "click LevelNode#3", "press AutoPlayButton", "wait 6"));
+		Assert.Contains("autoplay_1", Run("click RegionNode", "press CloseButton", "press AutoPlayButton", "wait 6"));
 		Assert.True(Game.EnemiesKilled > 0 && Game.ComboCount > 0);
 		Hero.EnqueueAttack(Attack.left);
 		Assert.Empty(Hero.attackQueue);

@@ -88,7 +88,7 @@ public class CoreServicesTests : GameTest
 		ExecuteQueue queue = MonoBehaviorSingleton<ExecuteQueue>.Instance;
 		Step first = Queue("first");
 		first.completesAtOnce = true;
-		Queue("second");
+		Step second = Queue("second");
 		Step urgent = Queue("urgent", 1);
 		Step blocked = Queue("blocked", 5);
 		blocked.ready = false;
@@ -99,8 +99,8 @@ public class CoreServicesTests : GameTest
 		Engine.Frame();
 		Engine.Frame();
 		Assert.Equal(new[] { "urgent", "first", "second" }, executed);
-		// "second" is running and first of its type, so the lookup passes over it.
-		Assert.Same(blocked, queue.ExecutableOfType<Step>());
+		// "second" is running and first of its type, so the lookup finds it.
+		Assert.Same(second, queue.ExecutableOfType<Step>());
 	}
 
 	[Fact]

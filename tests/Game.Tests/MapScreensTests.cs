@@ -23,7 +23,8 @@ public class MapScreensTests : GameTest
 	/// </summary>
 	private static void Settle()
 	{
-		WorldMapController.UnlockListener = RegionalMapController.UnlockListener = new UnlockListener();
+		WorldMapController.UnlockListener = new UnlockListener();
+		RegionalMapController.UnlockListener = new UnlockListener();
 	}
 
 	private static ItemDefinition Item(string name)
@@ -63,12 +64,15 @@ public class MapScreensTests : GameTest
 		string entered = Run("click RegionNode");
 		Assert.Contains("scene: RegionalMap", entered);
 		Assert.Equal("forest", Session.RegionDefinition.regionName);
-		// Winning the locking level opens the desert: the forest announces it and goes back.
+		// Winning the locking level opens the desert: the forest announces it, and back on the world
+		// map the desert is selected and entered.
 		Assert.Contains("opened GenericDialogController: The Red Desert is now open! | Go!", entered);
-		Assert.Contains("scene: WorldMap", Run("press OkButton"));
+		Assert.Contains("sound: regionEnterSuccess", Run("press OkButton"));
+		Assert.Equal("desert", Session.RegionDefinition.regionName);
+		Assert.Contains("scene: WorldMap", Run("press CloseButton", "press WorldMapNavigation"));
 		map = Run("show WorldMap");
 		Assert.Contains("StarText \"4/30\"", map);
-		Assert.Contains("region_desert Saturation=1 at (8, 4)\n    RegionName \"Desert\"\n    StarCount\n      StarText \"0/12\"\n    inactive: SelectedArrow, Lock", map);
+		Assert.Contains("region_desert Saturation=1 at (8, 4)\n    SelectedArrow sprite=map_arrow\n    RegionName \"Desert\"\n    StarCount\n      StarText \"0/12\"\n    inactive: Lock", map);
 	}
 
 	[Fact]
@@ -102,6 +106,20 @@ public class MapScreensTests : GameTest
 		Run("click RegionNode");
 		Assert.True(Node("3").gate.activeSelf);
 		Assert.False(Node("2").gate.activeSelf);
+	}
+
+	[Fact]
+	public void AWinOpensEachUnlockedLevelInTurnThenThePlayedOne()
+	{
+		Boot();
+		Won(1, 3, "1");
+		Settle();
+		Run("click RegionNode", "click LevelNode#2", "press CloseButton");
+		Won(1, 1, "2");
+		NavigationUtility.GoToPreGameScene();
+		Assert.Contains("opened LevelInfoDialogController: Chain Reaction", Run("wait 1"));
+		Assert.Contains("opened HeroGateDialogController: Vex's Trial", Run("press CloseButton"));
+		Assert.Contains("opened LevelInfoDialogController: The Long Road", Run("press CloseButton"));
 	}
 
 	[Fact]
