@@ -108,6 +108,22 @@ public class HostCommands
 		{
 			Touch(new Vector3(Screen.width * (words[1] == "left" ? 0.25f : 0.75f), Screen.height / 2f, 0f));
 		}
+		else if (command == "drag" && count == 3)
+		{
+			Vector3 start = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+			Vector3 move = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f);
+			Engine.SetMouse(start, true);
+			for (int i = 1; i <= 5; i++)
+			{
+				Engine.Frame();
+				Engine.SetMouse(start + move * (i / 5f), true);
+			}
+			Engine.Frame();
+			Engine.SetMouse(start + move, false);
+			Engine.Advance(StepSeconds);
+			Vector3 camera = Camera.main.transform.position;
+			output.WriteLine(string.Format(CultureInfo.InvariantCulture, "dragged from ({0:0}, {1:0}) to ({2:0}, {3:0}); camera at ({4:0.##}, {5:0.##})", start.x, start.y, start.x + move.x, start.y + move.y, camera.x, camera.y));
+		}
 		else if (command == "show" && count == 1)
 		{
 			foreach (Transform root in Roots())
@@ -134,8 +150,11 @@ public class HostCommands
 			{
 				Vector3 point = target.transform is RectTransform ? target.transform.position : Camera.main.WorldToScreenPoint(target.transform.position);
 				bool onScreen = point.x >= 0f && point.x <= Screen.width && point.y >= 0f && point.y <= Screen.height;
-				output.WriteLine(string.Format(CultureInfo.InvariantCulture, "touch at ({0:0}, {1:0}){2}", point.x, point.y, onScreen ? "" : " (off screen)"));
-				Touch(point);
+				output.WriteLine(string.Format(CultureInfo.InvariantCulture, onScreen ? "touch at ({0:0}, {1:0})" : "({0:0}, {1:0}) is off screen: no touch", point.x, point.y));
+				if (onScreen)
+				{
+					Touch(point);
+				}
 			}
 			else if (command == "attach")
 			{
@@ -161,8 +180,14 @@ public class HostCommands
 			{
 				output.WriteLine("no level named " + words[1]);
 			}
+			else if (ShowingDialogs().Exists(dialog => dialog is LevelInfoDialogController))
+			{
+				output.WriteLine("a level info dialog is already open");
+			}
 			else
 			{
+				Session.RegionDefinition = levelDefinition.RegionDefinition;
+				RegionalMapController.SelectDefaultDifficulty();
 				DialogController.Get<LevelInfoDialogController>().ShowWithLevelDefinition(levelDefinition);
 				Engine.Advance(StepSeconds);
 			}

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The map camera. It keeps its view inside ViewableArea (a width and height centred on the
 /// origin) and turns touches into clicks and pans: a touch that moves less than the touched
-/// Clickable's MaxTouchMovedDistance (in screen points) is a click on it, a longer one pans the map
+/// Clickable's MaxTouchMovedDistance (in world units) is a click on it, a longer one pans the map
 /// unless that Clickable locks camera movement.
 /// </summary>
 public class CameraMapController : MonoBehaviour
@@ -164,7 +164,7 @@ public class CameraMapController : MonoBehaviour
 			{
 				panning = true;
 			}
-			else if ((screenPosition - touchStartPosition).magnitude >= touchedClickable.MaxTouchMovedDistance())
+			else if ((Camera.main.ScreenToWorldPoint(screenPosition) - Camera.main.ScreenToWorldPoint(touchStartPosition)).magnitude >= touchedClickable.MaxTouchMovedDistance())
 			{
 				panning = true;
 				touchedClickable.ButtonUp();

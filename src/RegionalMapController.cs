@@ -146,7 +146,7 @@ public class RegionalMapController : MonoBehaviour
         leaderboardStandingUIController.Reload(Session.LeaderboardData.RegionByDifficultyKey(Session.RegionDefinition, Session.GameDifficultyDefinition), Session.RegionDefinition, null, Session.GameDifficultyDefinition);
     }
     
-    private void SelectDefaultDifficulty()
+    public static void SelectDefaultDifficulty()
     {
         // Falls back to the easiest difficulty when none is saved or the saved one is locked in
         // this region.

@@ -54,7 +54,7 @@ public class MapScreensTests : GameTest
 		Assert.Contains("RegionName \"Forest\"", map);
 		Assert.Contains("StarText \"0/30\"", map);
 		Assert.Contains("region_desert at (8, 4)\n    Lock sprite=map_lock\n    inactive: SelectedArrow, RegionName, StarCount", map);
-		Assert.Contains("opened RegionLockedDialogController: The Brute", Run("click RegionNode#2"));
+		Assert.Contains("opened RegionLockedDialogController: The Brute", Run("drag -500 0", "click RegionNode#2"));
 		Assert.Contains("closed RegionLockedDialogController", Run("press AreaButton"));
 		Run("click RegionNode#2");
 		Assert.Contains("closed RegionLockedDialogController", Run("press CloseButton"));
@@ -89,11 +89,11 @@ public class MapScreensTests : GameTest
 		Assert.False(third.levelText.gameObject.activeSelf);
 		Assert.True(second.highlightGameObject.activeSelf);
 
-		Assert.Contains("opened LevelInfoDialogController: First Steps - Normal", Run("click LevelNode"));
+		Assert.Contains("opened LevelInfoDialogController: First Steps - Normal", Run("drag 700 0", "click LevelNode"));
 		Assert.True(first.highlightGameObject.activeSelf);
 		Assert.False(second.highlightGameObject.activeSelf);
 		Run("press CloseButton");
-		Assert.Contains("opened GenericDialogController: Beat the earlier levels", Run("click LevelNode#3"));
+		Assert.Contains("opened GenericDialogController: Beat the earlier levels", Run("drag -800 0", "click LevelNode#3"));
 		Run("press OkButton");
 		Won(1, 1, "2");
 		Assert.Contains("opened StarGateDialogController: Chain Reaction | 4 | 3", Run("click LevelNode#3"));
@@ -251,10 +251,22 @@ public class MapScreensTests : GameTest
 		Assert.Equal(1.875f, camera.position.x, 3);
 		Assert.Equal(0f, camera.position.y);
 		node = Camera.main.WorldToScreenPoint(Node("1").transform.position);
-		Drag(node, node + new Vector3(0.3f, 0f, 0f));
+		Drag(node, node + new Vector3(40f, 0f, 0f));
 		Assert.True(Object.FindObjectOfType<LevelInfoDialogController>().Showing);
 		Assert.Equal(0f, camera.position.x);
 		Drag(node, node + new Vector3(-300f, 0f, 0f));
 		Assert.Equal(0f, camera.position.x);
+	}
+
+	[Fact]
+	public void EveryLevelNodeLiesInsideItsRegionsArea()
+	{
+		Boot();
+		foreach (LevelDefinition level in MetaData.Instance.levelDefinitions.Values)
+		{
+			RegionDefinition region = level.RegionDefinition;
+			Assert.InRange(level.xPosition, -region.mapWidth / 2f, region.mapWidth / 2f);
+			Assert.InRange(level.yPosition, -region.mapHeight / 2f, region.mapHeight / 2f);
+		}
 	}
 }

@@ -29,7 +29,7 @@ public class TutorialTests : GameTest
 		Assert.Contains("intro", User.Instance.tutorialsCompleted);
 		Assert.Contains(Server.Requests, r => r.name == "CompleteTutorialChainCommand" && r.json.Contains("intro"));
 		WinBattle();
-		Run("press CloseButton", "click LevelNode", "press PlayButton", "tap left", "tap left");
+		Run("press CloseButton", "drag 700 0", "click LevelNode", "press PlayButton", "tap left", "tap left");
 		Assert.True(GameController.InGame);
 		Assert.DoesNotContain("TutorialDialogController", Run("wait 5"));
 	}
