@@ -94,12 +94,15 @@ public class HeroProgress
     {
         get {
             // Created once and bound to this progress, so the stat values reflect this hero's
-            // later changes through that back-reference.
+            // later changes through that back-reference. Armor and module stats are set again on
+            // each read, so they follow those levels as in battle.
             if (_playerValueArray == null)
             {
                 _playerValueArray = new PlayerValueArray();
                 _playerValueArray.heroProgress = this;
             }
+            ApplyArmorStats(_playerValueArray);
+            ApplyModuleStats(_playerValueArray);
             return _playerValueArray;
         }
     }

@@ -114,7 +114,7 @@ public class MapScreensTests : GameTest
 		Run("click RegionNode");
 		string info = Run("click LevelNode#4");
 		Assert.Contains("opened LevelInfoDialogController: The Brute - Normal", info);
-		Assert.Contains("Defeat 1 enemies | 5-10 | 1 | 1 | Recommended Hero Rating: 20 | Rook | Level 1 | 10 | Rook | 10 | Vex", info);
+		Assert.Contains("Defeat 1 enemies | 5-10 | 1 | 1 | 1 | Recommended Hero Rating: 20 | Rook | Level 1 | 10 | Rook | 10 | Vex", info);
 		Assert.Contains("request: SyncCurrentHeroCommand {\"hero\":\"Vex\"}", Run("press HeroCell#2"));
 		Assert.Equal("Vex", User.Instance.CurrentHero);
 		string play = Run("press PlayButton");

@@ -69,6 +69,19 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
+	public void HeroDetailStatsTakeInArmorAndModuleAsTheyRise()
+	{
+		Boot();
+		HeroProgress rook = User.Instance.CurrentHeroProgress;
+		List<string> before = rook.StatFormattedValues;
+		Assert.True(rook.UpgradeArmor());
+		Assert.True(rook.UpgradeModule());
+		List<string> after = rook.StatFormattedValues;
+		// Strength, Armor and Deflect, as the battle's array has them.
+		Assert.Equal(new string[] { "10", "0", "0.1", "15", "20", "0.15" }, new string[] { before[4], before[5], before[13], after[4], after[5], after[13] });
+	}
+
+	[Fact]
 	public void WinningLevelsUnlocksTheChildTheDifficultyAndTheSecondRegion()
 	{
 		Boot();
