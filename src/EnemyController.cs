@@ -244,7 +244,7 @@ public class EnemyController : StateActorController<EnemyState, EnemyController>
 	}
 
 	/// <summary>
-	/// The intro waits until the enemy is in view, the in-range tutorial until the hero could
+	/// The intro waits until the enemy is wholly in view, the in-range tutorial until the hero could
 	/// reach it. Once neither can start any more, it stops limiting the hero's range.
 	/// </summary>
 	private void CheckTutorials()
@@ -255,7 +255,7 @@ public class EnemyController : StateActorController<EnemyState, EnemyController>
 		}
 		PlayerController playerController = GameController.playerController;
 		bool triggered = false;
-		if (Mathf.Abs(CachedPosition.x - playerController.CachedPosition.x) - Depth / 2f < CameraConstants.HalfWidth)
+		if (Mathf.Abs(CachedPosition.x - playerController.CachedPosition.x) + Depth / 2f < CameraConstants.HalfWidth)
 		{
 			triggered |= TriggerTutorial(TutorialTriggerType.enemyIntro);
 		}

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,9 +10,25 @@ using UnityEngine.UI;
 /// </summary>
 public class StoryBoardController : MonoBehaviorSingleton<StoryBoardController>
 {
+	private Dictionary<StoryBoardDefinition, GameObject> shownBoards = new Dictionary<StoryBoardDefinition, GameObject>();
+
 	public void PlayStoryBoard(StoryBoardDefinition storyBoardDefinition, VoidDelegate done)
 	{
 		StartCoroutine(PlayChain(storyBoardDefinition, done));
+	}
+
+	/// <summary>
+	/// Ends the chain played from this definition: its board goes at once, and neither a later
+	/// board nor the done action follows.
+	/// </summary>
+	public void StopStoryBoard(StoryBoardDefinition storyBoardDefinition)
+	{
+		GameObject boardObject;
+		if (shownBoards.TryGetValue(storyBoardDefinition, out boardObject))
+		{
+			shownBoards.Remove(storyBoardDefinition);
+			Destroy(boardObject);
+		}
 	}
 
 	private IEnumerator PlayChain(StoryBoardDefinition storyBoardDefinition, VoidDelegate done)
@@ -20,7 +37,11 @@ public class StoryBoardController : MonoBehaviorSingleton<StoryBoardController>
 		{
 			if (board.Showable)
 			{
-				yield return StartCoroutine(ShowBoard(board));
+				yield return StartCoroutine(ShowBoard(storyBoardDefinition, board));
+				if (!shownBoards.Remove(storyBoardDefinition))
+				{
+					yield break;
+				}
 			}
 		}
 
@@ -30,12 +51,13 @@ public class StoryBoardController : MonoBehaviorSingleton<StoryBoardController>
 		}
 	}
 
-	private IEnumerator ShowBoard(StoryBoardDefinition board)
+	private IEnumerator ShowBoard(StoryBoardDefinition chain, StoryBoardDefinition board)
 	{
 		Debug.Log(string.Format("StoryBoard {0}", board.name));
 
 		GameObject boardObject = (GameObject)Object.Instantiate(Resources.Load<GameObject>(board.prefab));
 		boardObject.transform.SetParent(transform, false);
+		shownBoards[chain] = boardObject;
 
 		string[] texts = { board.text, board.text2, board.text3, board.text4 };
 		TextLocalizer[] textLocalizers = boardObject.GetComponentsInChildren<TextLocalizer>();
@@ -55,7 +77,7 @@ public class StoryBoardController : MonoBehaviorSingleton<StoryBoardController>
 		{
 			yield return null;
 		}
-		while (!Input.GetMouseButtonDown(0));
+		while (boardObject && !Input.GetMouseButtonDown(0));
 
 		Destroy(boardObject);
 	}

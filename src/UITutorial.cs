@@ -103,8 +103,8 @@ public abstract class UITutorial : MonoBehaviour
 
 	/// <summary>
 	/// Highlights the button until it is clicked. The wait checks ShouldCancelTutorial itself,
-	/// since Run does not step the script while the script waits on this; a click that has
-	/// happened is never cancelled.
+	/// since Run does not step the script while the script waits on this, and cancels once the
+	/// button is destroyed; a click that has happened is never cancelled.
 	/// </summary>
 	protected IEnumerator WaitForButtonClick(Button button)
 	{
@@ -115,7 +115,7 @@ public abstract class UITutorial : MonoBehaviour
 
 		while (!clicked)
 		{
-			if (ShouldCancelTutorial)
+			if (ShouldCancelTutorial || button == null)
 			{
 				button.onClick.RemoveListener(listener);
 				Cancel();

@@ -4,17 +4,18 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Runs the map's UI tutorials, one at a time. Whenever none runs and no dialog is showing, it
-/// starts the first tutorial in MetaData's order whose definition is enabled, which the player
-/// has not completed and whose ShouldActivate holds. A definition's name is its UITutorial class,
-/// added to this object; an idle one stays for the next check and each run gets a fresh one. A
-/// completed tutorial is recorded on the user and sent to the server; a cancelled one is not, so
-/// it can run again.
+/// Runs the map's UI tutorials, one at a time. Whenever none runs, no dialog is showing and
+/// nothing waits in ExecuteQueue, it starts the first tutorial in MetaData's order whose
+/// definition is enabled, which the player has not completed and whose ShouldActivate holds. A
+/// definition's name is its UITutorial class, added to this object; an idle one stays for the
+/// next check and each run gets a fresh one. A completed tutorial is recorded on the user and
+/// sent to the server; a cancelled one is not, so it can run again.
 /// </summary>
 public class UITutorialMasterController : MonoBehaviorSingleton<UITutorialMasterController>
 {
 	private Dictionary<string, UITutorial> idleUITutorials = new Dictionary<string, UITutorial>();
 	private UITutorial currentUITutorial;
+	private StoryBoardDefinition playingStoryBoardDefinition;
 	private int loadFrame = -1;
 
 	public bool TutorialActivated
@@ -38,7 +39,7 @@ public class UITutorialMasterController : MonoBehaviorSingleton<UITutorialMaster
 	/// </summary>
 	private void Update()
 	{
-		if (currentUITutorial != null || Session.User == null || DialogController.DialogsActive || Time.frameCount <= loadFrame + 1) return;
+		if (currentUITutorial != null || Session.User == null || DialogController.DialogsActive || MonoBehaviorSingleton<ExecuteQueue>.Instance.ExecutableOfType<Executable>() != null || Time.frameCount <= loadFrame + 1) return;
 
 		foreach (UITutorialDefinition uiTutorialDefinition in MetaData.Instance.uiTutorialDefinitions.Values)
 		{
@@ -84,6 +85,7 @@ public class UITutorialMasterController : MonoBehaviorSingleton<UITutorialMaster
 	{
 		if (storyBoardDefinition == null) yield break;
 
+		playingStoryBoardDefinition = storyBoardDefinition;
 		bool done = false;
 		MonoBehaviorSingleton<StoryBoardController>.Instance.PlayStoryBoard(storyBoardDefinition, () => done = true);
 		while (!done)
@@ -93,7 +95,8 @@ public class UITutorialMasterController : MonoBehaviorSingleton<UITutorialMaster
 	}
 
 	/// <summary>
-	/// A tutorial that persists keeps running in the next scene; any other is cancelled.
+	/// A tutorial that persists keeps running in the next scene; any other is cancelled, with the
+	/// story board it plays.
 	/// </summary>
 	private void OnLevelPreLoad()
 	{
@@ -102,6 +105,10 @@ public class UITutorialMasterController : MonoBehaviorSingleton<UITutorialMaster
 		{
 			StopAllCoroutines();
 			currentUITutorial.Cancel();
+			if (playingStoryBoardDefinition != null)
+			{
+				MonoBehaviorSingleton<StoryBoardController>.Instance.StopStoryBoard(playingStoryBoardDefinition);
+			}
 			EndTutorial();
 		}
 	}

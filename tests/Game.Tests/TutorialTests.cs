@@ -35,7 +35,7 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
-	public void ShooterIntroPointsAtTheShooter()
+	public void ShooterIntroPointsAtTheShooterWhollyOnScreen()
 	{
 		Random.InitState(1);
 		Boot();
@@ -52,6 +52,7 @@ public class TutorialTests : GameTest
 		Rect frame = Find<HighlightDialogController>().ScreenRect;
 		Assert.InRange(shooter.x, frame.xMin, frame.xMax);
 		Assert.InRange(Find<LabelArrowDialogController>().ScreenPosition.x, shooter.x - 1f, shooter.x + 1f);
+		Assert.True(frame.xMin >= 0f && frame.xMax <= Screen.width);
 		Assert.Contains("closed LabelArrowDialogController", Run("press ContinueButton"));
 	}
 
@@ -98,6 +99,18 @@ public class TutorialTests : GameTest
 		Assert.Contains("opened ItemsObtainedDialogController", Run("press CollectButton"));
 		Run("press CloseButton", "wait 0.5");
 		Assert.Contains("DailyMysteryTutorial", User.Instance.UITutorialsCompleted);
+	}
+
+	[Fact]
+	public void DailyMysteryTutorialEndsWhenItsDialogCloses()
+	{
+		Boot();
+		User.Instance.LevelProgress("2").Update(1, 3, 10.0, 0, 30);
+		NavigationUtility.GoToWorldMap();
+		Run("wait 1", "press DailyMysteryButton");
+		Assert.Contains("closed HighlightDialogController", Run("press CloseButton", "wait 0.5"));
+		Assert.True(Highlights(Find<DailyMysteryButtonController>().button.gameObject));
+		Assert.Empty(User.Instance.UITutorialsCompleted);
 	}
 
 	[Fact]
@@ -159,6 +172,21 @@ public class TutorialTests : GameTest
 		NavigationUtility.GoToWorldMap();
 		Run("wait 1");
 		Assert.True(Highlights(Find<DailyMysteryButtonController>().button.gameObject));
+	}
+
+	[Fact]
+	public void UITutorialWaitsForTheQueueAndItsBoardEndsWithTheScene()
+	{
+		Boot();
+		Run("click RegionNode");
+		User.Instance.UpdateLevelProgress("1", 1, 3, 30, 0, 100);
+		User.Instance.QuestProgresses["q_hits"].count = 10;
+		NavigationUtility.GoToRegionalMap();
+		string shown = Run("wait 1", "press CloseButton", "wait 1");
+		Assert.True(shown.IndexOf("StoryBoard quests_enter") > shown.IndexOf("pressed CloseButton"));
+		Run("level 2", "press PlayButton", "wait 1");
+		Assert.True(GameController.InGame);
+		Assert.Equal(0, MonoBehaviorSingleton<StoryBoardController>.Instance.transform.childCount);
 	}
 
 	private void WinBattle()
