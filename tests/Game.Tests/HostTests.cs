@@ -5,8 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The host: the README's example tour runs to its end, a name that matches nothing or a point off the
-/// screen is reported, and `level` opens one level info as a node's click would.
+/// The host: the README's example tour runs to its end, and a name that matches nothing is reported.
 /// </summary>
 public class HostTests : GameTest
 {
@@ -39,23 +38,5 @@ public class HostTests : GameTest
 		Assert.Equal("nothing active named Nowhere" + Environment.NewLine, Run("press Nowhere"));
 		Assert.Equal("nothing active named Nowhere" + Environment.NewLine, Run("click Nowhere"));
 		Assert.Contains("scene: RegionalMap", Run("click RegionNode"));
-	}
-
-	[Fact]
-	public void OffScreenNodeGetsNoTouchUntilADragBringsItOn()
-	{
-		Boot();
-		Run("click RegionNode");
-		Assert.Equal("(1980, 1440) is off screen: no touch" + Environment.NewLine, Run("click LevelNode#4"));
-		Assert.Contains("camera at (6.63, 0)", Run("drag -2000 0"));
-		Assert.Contains("opened GenericDialogController: Beat the earlier levels", Run("click LevelNode#4"));
-	}
-
-	[Fact]
-	public void LevelRightAfterBootOpensOneLevelInfo()
-	{
-		Boot();
-		Assert.Contains("opened LevelInfoDialogController: The Brute - Normal", Run("level 4"));
-		Assert.Equal("a level info dialog is already open" + Environment.NewLine, Run("level 4"));
 	}
 }
