@@ -23,7 +23,7 @@ public static class Program
 		bool echo = Console.IsInputRedirected;
 		if (!echo)
 		{
-			Console.WriteLine("commands: press|click|show <object>, show, tap left|right, wait <seconds>, attach <object> <Component>, send <object> <method> [value], quit");
+			Console.WriteLine("commands: press|click|show <object>, show, tap left|right, drag <dx> <dy>, wait <seconds>, level <id>, attach <object> <Component>, send <object> <method> [value], quit");
 		}
 		string line;
 		while (!commands.Quit && (line = Console.ReadLine()) != null)
