@@ -188,6 +188,7 @@ public class HostCommands
 			{
 				Session.RegionDefinition = levelDefinition.RegionDefinition;
 				RegionalMapController.SelectDefaultDifficulty();
+				User.Settings.SetLastSelectedLevelDefinition(Session.GameDifficultyDefinition, levelDefinition);
 				DialogController.Get<LevelInfoDialogController>().ShowWithLevelDefinition(levelDefinition);
 				Engine.Advance(StepSeconds);
 			}

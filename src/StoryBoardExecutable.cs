@@ -1,6 +1,6 @@
 /// <summary>
-/// Plays a story board chain through ExecuteQueue once no dialog is up, and completes when the
-/// chain's last board is done. It stays queued across scene loads.
+/// Plays a story board chain through ExecuteQueue once no dialog is up on a map (world or
+/// regional), and completes when the chain's last board is done. It stays queued across scene loads.
 /// </summary>
 public class StoryBoardExecutable : Executable
 {
@@ -30,7 +30,8 @@ public class StoryBoardExecutable : Executable
 	{
 		get
 		{
-			return !DialogController.DialogsActive;
+			string scene = MonoBehaviorSingleton<SceneController>.Instance.CurrentScene;
+			return !DialogController.DialogsActive && (scene == "WorldMap" || scene == "RegionalMap");
 		}
 	}
 

@@ -89,6 +89,19 @@ public class BattleEndTests : BattleTest
 	}
 
 	[Fact]
+	public void AHeroBuiltJustBeforeABattlePlaysItsBoardBackOnTheMap()
+	{
+		Boot();
+		User.Instance.UpdateItemCount(Coins, 500, "test");
+		User.Instance.UpdateItemCount(MetaData.Instance.ItemDefinitionForName("vex_part"), 10, "test");
+		Assert.True(User.Instance.BuildHero("Vex"));
+		Battle("1", 2f);
+		Assert.Equal(0, MonoBehaviorSingleton<StoryBoardController>.Instance.transform.childCount);
+		Hero.Annihilate(Hero);
+		Assert.Contains("StoryBoard vex_built", Run("wait 1", "press ContinueButton", "wait 1"));
+	}
+
+	[Fact]
 	public void PauseStopsTheBattleAndResumingKeepsTheOtherSpeeds()
 	{
 		Boot();
