@@ -20,6 +20,8 @@ public static class GameConstants
 
     public static float damageTimeSlowFraction = 0.1f;
 
+    public static float damageTimeSlowScale = 0.3f;
+
     public static float damageTimeSlowDuration = 0.5f;
 
     public static float damagedTimeSlowScale = 0.3f;

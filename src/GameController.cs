@@ -791,8 +791,8 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 	public void RefreshHud(bool animate = true)
 	{
 		this.SetCanvasGroupsVisible(this.hudCanvasGroups, this.ShowHud, animate, ref this.hudEnumerator);
-		this.RefreshRangeMeter(true);
-		this.RefreshPlayerHealth(true);
+		this.RefreshRangeMeter(animate);
+		this.RefreshPlayerHealth(animate);
 	}
 
 	public void RefreshHudInput()

@@ -116,12 +116,12 @@ public class HeroProgress
 			int currentLevelExperience = this.HeroDefinition.levelExperiences.ElementAtIndex(level-1, 0, 0);
             // When level is the last index the upper bound falls back to -1, which the guard below
             // turns into 0% at max level.
-            int nextLevelExperience = this.HeroDefinition.levelExperiences.ElementAtIndex(level  , -1, 0);
+            int nextLevelExperience = level < this.HeroDefinition.levelExperiences.Count - 1 ? this.HeroDefinition.levelExperiences[level] : -1;
 			
 			if(nextLevelExperience <= currentLevelExperience)
 				return 0;
 			
-			// With thresholds [100, 250], level 1 and experience 175: (175-100)/(250-100) = 0.5.
+			// With thresholds [100, 250, 500], level 1 and experience 175: (175-100)/(250-100) = 0.5.
 			float percent = (experience - currentLevelExperience) / (float)(nextLevelExperience - currentLevelExperience);
 		
 			return percent;
@@ -837,9 +837,10 @@ public class HeroProgress
             successDelegate();
         Singleton<GameDispatch>.Instance.OnModuleChanged(this);
 
-        // Module level switches the animation set, so the cached attack particle names are
-        // rebuilt. The ultra and idle caches are not reset here.
+        // Module level switches the animation set, so the cached particle and animation names are
+        // rebuilt.
         _attackParticleStrings = null;
+        _ultraIntroParticleString = _ultraParticleString = _idleAnimation = null;
 
         return true;
     }

@@ -109,9 +109,8 @@ public class LevelInfoDialogController : DialogController
 	public void ShowWithDistressDefinition(DistressDefinition distressDefinition)
 	{
 		Session.distressDefinition = distressDefinition;
-		// Everything in Show reads Session.LevelDefinition, so a level definition must be set
-		// again for the session before this path's Show can run.
-		Session.LevelDefinition = null;
+		// Everything in Show reads Session.LevelDefinition, so the distress call's level is set.
+		Session.LevelDefinition = LevelDefinition.LevelDefinitionForId(distressDefinition.levelId);
 
 		Show();
     }

@@ -361,25 +361,22 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
 
 
     /// <summary>
-    /// Accuracy is recomputed only when the nearest obstacle changes, so repeated attacks on the
-    /// same target keep the earlier value. It is 1 when the edge gap equals TargetingLength +
-    /// AttackRange and falls linearly to 0. Example: ideal 4 with gap 3 gives 1 - 1/4 = 0.75, and
-    /// gap 8 or more gives 0.
+    /// Accuracy is recomputed for each attempt, from the nearest obstacle's gap at that moment. It
+    /// is 1 when the edge gap equals TargetingLength + AttackRange and falls linearly to 0.
+    /// Example: ideal 4 with gap 3 gives 1 - 1/4 = 0.75, and gap 8 or more gives 0.
     /// </summary>
     public void FindAttemptAttackAccuracy ()
     {
         ActorController nearest = GameController.obstacleMovementController.NearestActiveObstacleInDirection (Direction);
 
-        if (nearest != attemptAttackObstacle) {
-            attemptAttackObstacle = nearest;
+        attemptAttackObstacle = nearest;
 
-            if (attemptAttackObstacle != null) {
-                float distance = Mathf.Abs (attemptAttackObstacle.EdgeInDirection (-Direction) - EdgeInDirection (Direction));
-                    
-                AttemptAttackAccuracy = Mathf.Clamp (1f - (Mathf.Abs (distance - (TargetingLength + AttackRange)) / (TargetingLength + AttackRange)), 0, 1);
-            } else
-                AttemptAttackAccuracy = 0f;
-        }
+        if (attemptAttackObstacle != null) {
+            float distance = Mathf.Abs (attemptAttackObstacle.EdgeInDirection (-Direction) - EdgeInDirection (Direction));
+                
+            AttemptAttackAccuracy = Mathf.Clamp (1f - (Mathf.Abs (distance - (TargetingLength + AttackRange)) / (TargetingLength + AttackRange)), 0, 1);
+        } else
+            AttemptAttackAccuracy = 0f;
     }
 
     public void ResolveAttack (ActorController target)
@@ -451,9 +448,7 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
 
         if (!GameController.obstacleMovementController.Engaged) {
             if (Random.value < GameConstants.damageTimeSlowFraction) {
-                // The scale passed here is damageTimeSlowFraction, the same value used as the
-                // probability.
-                EffectData testEffectData = EffectData.Trapezoid (GameConstants.damageTimeSlowFraction, GameConstants.damageTimeSlowDuration, 0.9f);
+                EffectData testEffectData = EffectData.Trapezoid (GameConstants.damageTimeSlowScale, GameConstants.damageTimeSlowDuration, 0.9f);
 
             GameController.gameController.cameraEffectsController.RegisterTimeScaleMultiplier (testEffectData);
             }

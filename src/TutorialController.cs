@@ -88,6 +88,7 @@ public class TutorialController : MonoBehaviorSingleton<TutorialController>
     private void OnLevelPreLoad()
     {
         ClearCurrent();
+        _blockHudInput = false;
     }
     
     private void RegisterEvents()
@@ -550,13 +551,6 @@ public class TutorialController : MonoBehaviorSingleton<TutorialController>
                 currentFingerDialogController.Dismiss();
             }
 
-            // Only a non-repeatable chain is saved and releases the next queued definition, so
-            // queued steps wait through a repeatable chain that ends.
-            if (!completedTutorialDefinition.repeatable)
-            {
-                CompleteTutorialChain(completedTutorialDefinition.chainName, completedTutorialDefinition.saveProgressImmediately);
-            }
-
             // HUD input is unblocked only at the end of a chain, not between its steps.
             BlockHudInput = false;
             
@@ -564,6 +558,14 @@ public class TutorialController : MonoBehaviorSingleton<TutorialController>
             // Enemies that can still trigger tutorials go back into rangeLimiters, so the range
             // and ability limits return once a chain ends.
             AddAllEnemies();
+
+            // Only a non-repeatable chain is saved and releases the next queued definition, so
+            // queued steps wait through a repeatable chain that ends. It comes last, so the step
+            // it starts keeps its input block.
+            if (!completedTutorialDefinition.repeatable)
+            {
+                CompleteTutorialChain(completedTutorialDefinition.chainName, completedTutorialDefinition.saveProgressImmediately);
+            }
         }
         else
         {
@@ -582,16 +584,19 @@ public class TutorialController : MonoBehaviorSingleton<TutorialController>
 
     private void CompleteTutorialChain(string chainName, bool saveImmediately = false)
     {
-        // Only one queued definition starts here; the rest wait for the next chain to finish.
-        if (queuedTutorialDefinitions.Count > 0)
-        {
-            TutorialDefinition nextTutorialDefinition = queuedTutorialDefinitions.Dequeue();
-            StartStep(nextTutorialDefinition);
-        }
-
         if (chainName != null && GameController.gameController.battleReportBuilder != null)
         {
             GameController.gameController.battleReportBuilder.CompleteTutorialChain(chainName, saveImmediately);
+        }
+
+        // Only one queued definition starts here; the rest wait for the next chain to finish. One
+        // whose chain has been finished since it was queued is dropped.
+        while (queuedTutorialDefinitions.Count > 0)
+        {
+            TutorialDefinition nextTutorialDefinition = queuedTutorialDefinitions.Dequeue();
+            if (!nextTutorialDefinition.repeatable && TutorialChainComplete(nextTutorialDefinition.chainName)) continue;
+            StartStep(nextTutorialDefinition);
+            break;
         }
         GameController.gameController.RefreshAll(true);
     }

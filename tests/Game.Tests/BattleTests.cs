@@ -125,12 +125,8 @@ public class BattleTests : BattleTest
 		Place(grunt, 3.5f);
 		Hero.FindAttemptAttackAccuracy();
 		Assert.Equal(1f, Hero.AttemptAttackAccuracy, 3);
+		// The same grunt, nearer: each attempt takes the gap it has then.
 		Place(grunt, 1.75f);
-		Hero.FindAttemptAttackAccuracy();
-		Assert.Equal(1f, Hero.AttemptAttackAccuracy, 3);
-		Hero.Direction = -1;
-		Hero.FindAttemptAttackAccuracy();
-		Hero.Direction = 1;
 		Hero.FindAttemptAttackAccuracy();
 		Assert.Equal(0.5f, Hero.AttemptAttackAccuracy, 3);
 		Assert.True(Hero.InAttackRange(grunt));

@@ -133,6 +133,11 @@ public class MapScreensTests : GameTest
 		string info = Run("click LevelNode#4");
 		Assert.Contains("opened LevelInfoDialogController: The Brute - Normal", info);
 		Assert.Contains("Defeat 1 enemies | 5-10 | 1 | 1 | 1 | Recommended Hero Rating: 20 | Rook | Level 1 | 10 | Rook | 10 | Vex", info);
+		// A distress call shows the info of the level it is played on, under that level's name alone.
+		LevelInfoDialogController dialog = Object.FindObjectOfType<LevelInfoDialogController>();
+		dialog.ShowWithDistressDefinition(MetaData.Instance.distressDefinitions["stranded"]);
+		Assert.Equal("The Long Road", dialog.levelNameText.text);
+		dialog.ShowWithLevelDefinition(LevelDefinition.LevelDefinitionForId("4"));
 		Assert.Contains("request: SyncCurrentHeroCommand {\"hero\":\"Vex\"}", Run("press HeroCell#2"));
 		Assert.Equal("Vex", User.Instance.CurrentHero);
 		string play = Run("press PlayButton");

@@ -59,7 +59,9 @@ public class ProgressTests : GameTest
 		Assert.Equal(0, rook.moduleLevel);
 		user.UpdateItemCount(Item("coins"), 550, "test");
 		user.UpdateItemCount(Item("vex_part"), 10, "test");
+		Assert.Equal(new string[] { "Rook/Default/Idle", "Rook/Default/AttackUltraIntro", "Rook/Default/AttackUltra" }, new string[] { rook.IdleAnimation, rook.UltraIntroParticleString, rook.UltraParticleString });
 		Assert.True(rook.UpgradeModule());
+		Assert.Equal(new string[] { "Rook/Module/Idle", "Rook/Module/AttackUltraIntro", "Rook/Module/AttackUltra" }, new string[] { rook.IdleAnimation, rook.UltraIntroParticleString, rook.UltraParticleString });
 		Assert.True(user.BuildHero("Vex"));
 		Run("wait 0.1");
 		Assert.Equal(new int[] { 1, 0, 0, 0 }, new int[] { rook.moduleLevel, Item("coins").Count, Item("module_part").Count, Item("vex_part").Count });
@@ -133,6 +135,8 @@ public class ProgressTests : GameTest
 		Assert.Equal(0.5f, Hero("Rook", 50).PercentToNextLevel);
 		Assert.Equal(0.5f, Hero("Rook", 175).PercentToNextLevel);
 		Assert.Equal(0f, Hero("Rook", 250).PercentToNextLevel);
+		// The last level has no next one, whatever experience is past its threshold.
+		Assert.Equal(0f, Hero("Rook", 5000).PercentToNextLevel);
 
 		// Ratings: the last evolution entries, then past every table, where the evolution adder
 		// drops to 0 while the multiplier and the armor adder keep their last entries.

@@ -145,14 +145,26 @@ public class TutorialTests : GameTest
 		Assert.Null(tutorials.TriggeredTutorialDefinition(TutorialTriggerType.enemyIntro, "shooter", 0, null, true));
 		Assert.Contains(IntroText, Run("wait 5"));
 		tutorials.TriggerTutorial(TutorialTriggerType.enemyInRange, "grunt", 0, "1");
+		// The shooter's chain is queued behind as well, its parent lifted for the trigger alone.
+		TutorialDefinition shooter = MetaData.Instance.tutorialDefinitions["shooter_intro"];
+		shooter.parentChainName = null;
+		tutorials.TriggerTutorial(TutorialTriggerType.enemyIntro, "shooter", 0, null, true);
+		shooter.parentChainName = "intro";
 		Assert.DoesNotContain("Dialog", Run("tap left"));
 		Assert.Contains("opened TutorialDialogController: Enemies come from both sides", Run("tap right"));
 		Assert.True(TutorialController.BlockLeftInput && TutorialController.BlockRightInput);
 		Assert.DoesNotContain("Dialog", Run("tap right", "tap left"));
-		Assert.Contains(IntroText, Run("press ContinueButton"));
+		// The chain's end drops the queued copy of the finished intro and starts the shooter's step,
+		// which keeps the HUD blocked until a level load drops it.
+		string next = Run("press ContinueButton");
+		Assert.DoesNotContain(IntroText, next);
+		Assert.Contains("opened TutorialDialogController: Shooters fire bolts", next);
+		Assert.True(TutorialController.BlockHudInput);
 		Assert.Contains("intro", User.Instance.tutorialsCompleted);
 		Assert.Null(tutorials.TriggeredTutorialDefinition(TutorialTriggerType.enemyInRange, "grunt", 0, "1", false));
 		Assert.Equal("shooter_intro", tutorials.TriggeredTutorialDefinition(TutorialTriggerType.enemyIntro, "shooter", 0, null, true).name);
+		MonoBehaviorSingleton<SceneController>.Instance.LoadGameScene();
+		Assert.False(TutorialController.BlockHudInput);
 	}
 
 	[Fact]
