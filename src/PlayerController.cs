@@ -58,7 +58,6 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
 
     FloatLerpToken hitWidthToken;
 
-    ActorController attemptAttackObstacle;
     int currentAttackAnimationIndex;
 
     public float effectiveHealthDamage;
@@ -369,10 +368,8 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
     {
         ActorController nearest = GameController.obstacleMovementController.NearestActiveObstacleInDirection (Direction);
 
-        attemptAttackObstacle = nearest;
-
-        if (attemptAttackObstacle != null) {
-            float distance = Mathf.Abs (attemptAttackObstacle.EdgeInDirection (-Direction) - EdgeInDirection (Direction));
+        if (nearest != null) {
+            float distance = Mathf.Abs (nearest.EdgeInDirection (-Direction) - EdgeInDirection (Direction));
                 
             AttemptAttackAccuracy = Mathf.Clamp (1f - (Mathf.Abs (distance - (TargetingLength + AttackRange)) / (TargetingLength + AttackRange)), 0, 1);
         } else
