@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Core services and the start (issue 3): boot, requests, strings, lookups, the execute queue, scene loads.
+/// Core services and the start: boot, requests, strings, lookups, the execute queue, scene loads.
 /// </summary>
 public class CoreServicesTests : GameTest
 {

@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Saved settings, the store, local notifications and the developer probes (issue 9).
+/// Saved settings, the store, local notifications and the developer probes.
 /// </summary>
 public class PersistenceTests : GameTest
 {
