@@ -290,7 +290,7 @@ public class LevelDefinition : IComparable<LevelDefinition>
     /// <summary>
     /// The play arrow marks an open level not yet won on that difficulty.
     /// </summary>
-    public bool ShowPlayArrorForGameDifficulty(GameDifficultyDefinition gameDifficultyDefinition)
+    public bool ShowPlayArrowForGameDifficulty(GameDifficultyDefinition gameDifficultyDefinition)
     {
         return UnlockedForGameDifficulty(gameDifficultyDefinition) && StarCount(gameDifficultyDefinition) == 0;
     }

@@ -167,9 +167,7 @@ public class LevelNodeController : MonoBehaviour, Clickable
     {
         // Checked every frame because the tutorial state can change without this node being
         // refreshed.
-        bool active = Unlocked && levelDefinition.ShowPlayArrorForGameDifficulty(Session.GameDifficultyDefinition) && !MonoBehaviorSingleton<UITutorialMasterController>.Instance.TutorialActivated;
-
-        playArrow.SetActive(active);
+        playArrow.SetActive(Unlocked && levelDefinition.ShowPlayArrowForGameDifficulty(Session.GameDifficultyDefinition) && !MonoBehaviorSingleton<UITutorialMasterController>.Instance.TutorialActivated);
     }
 
     /// <summary>
@@ -221,8 +219,7 @@ public class LevelNodeController : MonoBehaviour, Clickable
 
             MonoBehaviorSingleton<SoundController>.Instance.PlayAudioClip(Session.Sounds.levelUnlockedSelect);
             User.Settings.SetLastSelectedLevelDefinition(Session.GameDifficultyDefinition, levelDefinition);
-            var levelInfoDialog = DialogController.Get<LevelInfoDialogController>();
-            levelInfoDialog.ShowWithLevelDefinition(levelDefinition);
+            DialogController.Get<LevelInfoDialogController>().ShowWithLevelDefinition(levelDefinition);
             // Refreshing every node moves the highlight to the level just selected.
             regionalMapController.ResetAllNodes();
         }
@@ -263,18 +260,18 @@ public class LevelNodeController : MonoBehaviour, Clickable
         // The tangent at each end follows the line through that end's neighbours, so consecutive
         // segments join smoothly.
         Vector3 point0toPoint2 = (node2Pos - node0Pos).normalized;
-        Vector3 point1toPoint3 = (node1Pos - node3Pos).normalized;
+        Vector3 point3toPoint1 = (node1Pos - node3Pos).normalized;
 
         // Endpoints are pulled back from the node centres by the minimum distance so dots do not
         // overlap the node art.
         Vector3 p1 = node1Pos + point0toPoint2 * MapConstants.Instance.minimumConnectionDistanceToNode;
-        Vector3 p2 = node2Pos + point1toPoint3 * MapConstants.Instance.minimumConnectionDistanceToNode;
+        Vector3 p2 = node2Pos + point3toPoint1 * MapConstants.Instance.minimumConnectionDistanceToNode;
 
         float distance = (p1 - p2).magnitude;
 
         // Control points sit a third of the way along each tangent, a usual cubic Bezier spacing.
         Vector3 c1 = p1 + point0toPoint2 * distance / 3;
-        Vector3 c2 = p2 + point1toPoint3 * distance / 3;
+        Vector3 c2 = p2 + point3toPoint1 * distance / 3;
 
         // Dot count: a distance of 10 with spacing 3 gives ceil(3.33)+1 = 5, and the loop places
         // dots at t = 1/5 to 4/5, skipping both endpoints.

@@ -174,8 +174,8 @@ public class ProgressTests : GameTest
 		// A child needs its parent's star on the same difficulty.
 		Assert.True(Level("2").UnlockedForGameDifficulty(normal));
 		Assert.False(Level("2").UnlockedForGameDifficulty(hard));
-		Assert.True(Level("2").ShowPlayArrorForGameDifficulty(normal));
-		Assert.False(Level("1").ShowPlayArrorForGameDifficulty(normal));
+		Assert.True(Level("2").ShowPlayArrowForGameDifficulty(normal));
+		Assert.False(Level("1").ShowPlayArrowForGameDifficulty(normal));
 
 		Assert.True(Level("3").GatedByStarCount);
 		user.UngatedLevels.Add("3");
