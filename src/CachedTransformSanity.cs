@@ -23,13 +23,13 @@ public class CachedTransformSanity : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		float realtimeSinceStartup = Time.realtimeSinceStartup;
+		float startTime = Time.realtimeSinceStartup;
 		// Adding zero leaves the object in place, so only the get/set cost is measured.
 		base.transform.position += Vector3.zero;
-		transformTime += Time.realtimeSinceStartup - realtimeSinceStartup;
-		realtimeSinceStartup = Time.realtimeSinceStartup;
+		transformTime += Time.realtimeSinceStartup - startTime;
+		startTime = Time.realtimeSinceStartup;
 		cachedTransform.position += Vector3.zero;
-		cachedTransformTime += Time.realtimeSinceStartup - realtimeSinceStartup;
+		cachedTransformTime += Time.realtimeSinceStartup - startTime;
 	}
 
 	public void LateUpdate()

@@ -99,7 +99,7 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 
 	public GameObject playerTrackingObjects;
 
-	public global::BattleReportBuilder battleReportBuilder = new global::BattleReportBuilder();
+	public BattleReportBuilder battleReportBuilder = new BattleReportBuilder();
 
 	public HashSet<DropController> dropsActive = new HashSet<DropController>();
 
@@ -118,7 +118,7 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 	private int currentSegmentIndex;
 	private SegmentDefinition _currentSegment;
 
-	public event SegmentChangedDelegate SegmentDefinitionChanged = delegate(SegmentDefinition a)
+	public event SegmentChangedDelegate SegmentDefinitionChanged = delegate(SegmentDefinition segmentDefinition)
 	{
 	};
 
@@ -126,7 +126,7 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 
 	public int maxComboCount;
 
-	public event ParameterInt ComboCountSet = delegate(int a)
+	public event ParameterInt ComboCountSet = delegate(int comboCount)
 	{
 	};
 
@@ -178,13 +178,9 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 		this.gameOn = new GameOnState(this);
 		this.gameOver = new GameOverState(this);
 		this.gameInitialize = new GameInitializeState(this);
-		using (Dictionary<string, QuestProgress>.ValueCollection.Enumerator enumerator = User.Instance.questProgresses.Values.GetEnumerator())
+		foreach (QuestProgress questProgress in User.Instance.questProgresses.Values)
 		{
-			while (enumerator.MoveNext())
-			{
-				QuestProgress current = enumerator.Current;
-				current.RegisterGameEvents();
-			}
+			questProgress.RegisterGameEvents();
 		}
 		// States are built before entering the first state because GameInitializeState switches to
 		// gameOn once the pre-game delay passes.
@@ -246,13 +242,9 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 		// here.
 		Time.timeScale = 1f;
 		Time.fixedDeltaTime = UnityConstants.fixedDeltaTime;
-		using (Dictionary<string, QuestProgress>.ValueCollection.Enumerator enumerator = User.Instance.questProgresses.Values.GetEnumerator())
+		foreach (QuestProgress questProgress in User.Instance.questProgresses.Values)
 		{
-			while (enumerator.MoveNext())
-			{
-				QuestProgress current = enumerator.Current;
-				current.UnregisterGameEvents();
-			}
+			questProgress.UnregisterGameEvents();
 		}
 		GameController.playerController.playerValueArray.UnsetSource(this);
 		GameController.playerController = null;
@@ -459,18 +451,18 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 	/// </summary>
 	private void OnAddedEnemyController(EnemyController enemyController)
 	{
-		float num = 1f;
-		float num2 = 1f;
-		float num3 = 1f;
-		float num4 = 1f;
-		float num5 = 1f;
+		float maxHealthMultiplier = 1f;
+		float moveSpeedMultiplier = 1f;
+		float strengthMultiplier = 1f;
+		float windDownMultiplier = 1f;
+		float windUpMultiplier = 1f;
 		if (Session.GameDifficultyDefinition != null)
 		{
-			num *= Session.GameDifficultyDefinition.maxHealthMultiplier;
-			num2 *= Session.GameDifficultyDefinition.moveSpeedMultiplier;
-			num3 *= Session.GameDifficultyDefinition.strengthMultiplier;
-			num4 *= Session.GameDifficultyDefinition.windDownMultiplier;
-			num5 *= Session.GameDifficultyDefinition.windUpMultiplier;
+			maxHealthMultiplier *= Session.GameDifficultyDefinition.maxHealthMultiplier;
+			moveSpeedMultiplier *= Session.GameDifficultyDefinition.moveSpeedMultiplier;
+			strengthMultiplier *= Session.GameDifficultyDefinition.strengthMultiplier;
+			windDownMultiplier *= Session.GameDifficultyDefinition.windDownMultiplier;
+			windUpMultiplier *= Session.GameDifficultyDefinition.windUpMultiplier;
 		}
 		if (Session.LevelDefinition.EndlessDifficultyDefinition != null && this.EndlessDifficultyMultiplier > 0)
 		{
@@ -478,17 +470,17 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 			// Endless scaling compounds per segment index: a health multiplier of 1.1 at segment 5
 			// gives 1.1^5, about 1.61, on top of the difficulty multiplier. Segment 0 is skipped
 			// by the > 0 check and leaves only the difficulty scaling.
-			num *= Mathf.Pow(endlessDifficultyDefinition.maxHealthMultiplier, (float)this.EndlessDifficultyMultiplier);
-			num2 *= Mathf.Pow(endlessDifficultyDefinition.moveSpeedMultiplier, (float)this.EndlessDifficultyMultiplier);
-			num3 *= Mathf.Pow(endlessDifficultyDefinition.strengthMultiplier, (float)this.EndlessDifficultyMultiplier);
-			num4 *= Mathf.Pow(endlessDifficultyDefinition.windDownMultiplier, (float)this.EndlessDifficultyMultiplier);
-			num5 *= Mathf.Pow(endlessDifficultyDefinition.windUpMultiplier, (float)this.EndlessDifficultyMultiplier);
+			maxHealthMultiplier *= Mathf.Pow(endlessDifficultyDefinition.maxHealthMultiplier, this.EndlessDifficultyMultiplier);
+			moveSpeedMultiplier *= Mathf.Pow(endlessDifficultyDefinition.moveSpeedMultiplier, this.EndlessDifficultyMultiplier);
+			strengthMultiplier *= Mathf.Pow(endlessDifficultyDefinition.strengthMultiplier, this.EndlessDifficultyMultiplier);
+			windDownMultiplier *= Mathf.Pow(endlessDifficultyDefinition.windDownMultiplier, this.EndlessDifficultyMultiplier);
+			windUpMultiplier *= Mathf.Pow(endlessDifficultyDefinition.windUpMultiplier, this.EndlessDifficultyMultiplier);
 		}
-		enemyController.enemyValueArray.SetMultiplier(EnemyStat.MaxHealth, num, this);
-		enemyController.enemyValueArray.SetMultiplier(EnemyStat.Speed, num2, this);
-		enemyController.enemyValueArray.SetMultiplier(EnemyStat.Strength, num3, this);
-		enemyController.enemyValueArray.SetMultiplier(EnemyStat.WindDownDuration, num4, this);
-		enemyController.enemyValueArray.SetMultiplier(EnemyStat.WindUpDuration, num5, this);
+		enemyController.enemyValueArray.SetMultiplier(EnemyStat.MaxHealth, maxHealthMultiplier, this);
+		enemyController.enemyValueArray.SetMultiplier(EnemyStat.Speed, moveSpeedMultiplier, this);
+		enemyController.enemyValueArray.SetMultiplier(EnemyStat.Strength, strengthMultiplier, this);
+		enemyController.enemyValueArray.SetMultiplier(EnemyStat.WindDownDuration, windDownMultiplier, this);
+		enemyController.enemyValueArray.SetMultiplier(EnemyStat.WindUpDuration, windUpMultiplier, this);
 	}
 
 	private void OnRemovedEnemyController(EnemyController enemyController)
@@ -636,22 +628,22 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 		{
 			return;
 		}
-		int num = 1;
+		int comboIncrease = 1;
 		if (UnityEngine.Random.value < GameController.gameSettings[GameSetting.ComboBonusFraction])
 		{
 			// Random.Range with float arguments returns a float, so max + 1 then truncation gives
 			// whole bonuses from min to max inclusive; e.g. min 1, max 3 gives 1, 2 or 3, with the
 			// upper bound reached only just before the exclusive end.
-			num += (int)UnityEngine.Random.Range(GameController.gameSettings[GameSetting.ComboBonusMin], GameController.gameSettings[GameSetting.ComboBonusMax] + 1f);
+			comboIncrease += (int)UnityEngine.Random.Range(GameController.gameSettings[GameSetting.ComboBonusMin], GameController.gameSettings[GameSetting.ComboBonusMax] + 1f);
 		}
-		this.ComboCount += num;
+		this.ComboCount += comboIncrease;
 	}
 
 	public void ResetComboCount()
 	{
 		// Keeps a fraction of the combo rather than zeroing it; e.g. a retention of 0.25 on a
 		// combo of 10 gives round(2.5), and Mathf.Round rounds halves to even, so 2.
-		this.ComboCount = (int)Mathf.Round(GameController.gameSettings[GameSetting.ComboRetentionMultiplier] * (float)this.ComboCount);
+		this.ComboCount = (int)Mathf.Round(GameController.gameSettings[GameSetting.ComboRetentionMultiplier] * this.ComboCount);
 	}
 
 	private void OnTimeScaleChange()
@@ -693,8 +685,8 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 		damageToBoss.dontEngage = true;
 		// The obstacle set is copied first because removing projectiles and dealing damage can
 		// change the live collection during the loop.
-		ActorController[] array = GameController.obstacleMovementController.Obstacles.ToArray<ActorController>();
-		foreach (ActorController actorController in array)
+		ActorController[] obstacles = GameController.obstacleMovementController.Obstacles.ToArray<ActorController>();
+		foreach (ActorController actorController in obstacles)
 		{
 			// A direction of 0 hits both sides; any other value hits only actors facing that
 			// direction.
@@ -745,16 +737,16 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 			// Diminishing-returns curve: bonus = max * (1 - h / (combo + h)). With h = 10 and max
 			// = 2, combo 0 gives 0, combo 10 gives 1 (half of max), combo 30 gives 1.5; it
 			// approaches max but never reaches it.
-			float adder = (1f - (float)comboCountForHalfMaxSpeed / ((float)this._comboCount + (float)comboCountForHalfMaxSpeed)) * comboMaxExtraSpeed;
+			float speedAdder = (1f - (float)comboCountForHalfMaxSpeed / ((float)this._comboCount + (float)comboCountForHalfMaxSpeed)) * comboMaxExtraSpeed;
 			// SetAdder keyed by this controller replaces the previous combo bonus rather than
 			// stacking, so every combo change rewrites the one entry.
-			GameController.playerController.playerValueArray.SetAdder(PlayerStat.Speed, adder, this);
+			GameController.playerController.playerValueArray.SetAdder(PlayerStat.Speed, speedAdder, this);
 			int comboCountForHalfMaxStagger = User.Instance.CurrentHeroDefinition.comboCountForHalfMaxStagger;
 			float comboMaxExtraStagger = User.Instance.CurrentHeroDefinition.comboMaxExtraStagger;
 			// Same curve as the speed bonus, using the hero's stagger constants;
 			// comboCountForHalfMaxStagger is the combo at which half the extra stagger is reached.
-			float adder2 = (1f - (float)comboCountForHalfMaxStagger / ((float)this._comboCount + (float)comboCountForHalfMaxStagger)) * comboMaxExtraStagger;
-			GameController.playerController.playerValueArray.SetAdder(PlayerStat.StaggerForce, adder2, this);
+			float staggerAdder = (1f - (float)comboCountForHalfMaxStagger / ((float)this._comboCount + (float)comboCountForHalfMaxStagger)) * comboMaxExtraStagger;
+			GameController.playerController.playerValueArray.SetAdder(PlayerStat.StaggerForce, staggerAdder, this);
 			// Callouts fire only on an exact combo count, so a bonus jump in IncrementComboCount
 			// can skip past a callout threshold.
 			if (MetaData.Instance.comboCalloutDefinitions.ContainsKey(this.ComboCount))
@@ -797,9 +789,9 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 
 	public void RefreshHudInput()
 	{
-		foreach (CanvasGroup current in this.interactableCanvasGroups)
+		foreach (CanvasGroup canvasGroup in this.interactableCanvasGroups)
 		{
-			current.interactable = (this.GameOn && GameController.playerController.Alive && !TutorialController.BlockHudInput);
+			canvasGroup.interactable = (this.GameOn && GameController.playerController.Alive && !TutorialController.BlockHudInput);
 		}
 	}
 
@@ -878,9 +870,9 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 
 	private void SetCanvasGroupsAlpha(List<CanvasGroup> canvasGroups, float alpha)
 	{
-		foreach (CanvasGroup current in canvasGroups)
+		foreach (CanvasGroup canvasGroup in canvasGroups)
 		{
-			current.alpha = alpha;
+			canvasGroup.alpha = alpha;
 		}
 	}
 
@@ -891,7 +883,7 @@ public class GameController : StateControlledMonoBehavior <GameState, GameContro
 		float initialAlpha = canvasGroups[0].alpha;
 		float startTime = Time.time;
 		float progress = 0f;
-		while (progress < (float)1)
+		while (progress < 1f)
 		{
 			// progress can go past 1 on the final frame; Mathf.Lerp clamps it, so the alpha lands
 			// exactly on the target.

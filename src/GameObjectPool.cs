@@ -62,7 +62,7 @@ public class GameObjectPool : MonoBehaviorSingleton<GameObjectPool>
 			return pooledObject;
 		}
 		GameObject prefab = Resources.Load<GameObject>(prefabName);
-		GameObject gameObject = positioned ? (GameObject)Instantiate(prefab, position, Quaternion.identity) : (GameObject)Instantiate(prefab);
+		GameObject gameObject = positioned ? Instantiate(prefab, position, Quaternion.identity) : Instantiate(prefab);
 		gameObject.name = poolName;
 		poolNames[gameObject] = poolName;
 		PoolFactory poolFactory = gameObject.GetComponent<PoolFactory>();

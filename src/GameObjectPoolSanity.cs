@@ -46,30 +46,30 @@ public class GameObjectPoolSanity : MonoBehaviour
 		objectPool = MonoBehaviorSingleton<GameObjectPool>.Instance;
 		for (int i = 0; i < iter; i++)
 		{
-			float realtimeSinceStartup = Time.realtimeSinceStartup;
+			float startTime = Time.realtimeSinceStartup;
 			// FindGameObjectsWithTag returns only active objects, so it serves as the reference
 			// count.
 			GameObject.FindGameObjectsWithTag(findTag);
-			unityTime += Time.realtimeSinceStartup - realtimeSinceStartup;
-			realtimeSinceStartup = Time.realtimeSinceStartup;
+			unityTime += Time.realtimeSinceStartup - startTime;
+			startTime = Time.realtimeSinceStartup;
 			MonoBehaviorSingleton<GameObjectPool>.Instance.FindByTag(findTag);
-			fastObjectPoolTime += Time.realtimeSinceStartup - realtimeSinceStartup;
-			realtimeSinceStartup = Time.realtimeSinceStartup;
+			fastObjectPoolTime += Time.realtimeSinceStartup - startTime;
+			startTime = Time.realtimeSinceStartup;
 			objectPool.FindByTag(findTag);
-			fastCachedObjectPoolTime += Time.realtimeSinceStartup - realtimeSinceStartup;
+			fastCachedObjectPoolTime += Time.realtimeSinceStartup - startTime;
 		}
 	}
 
 	private bool PrintFindByTagCountCheck()
 	{
-		foreach (string item in Tags.AllTags())
+		foreach (string tagName in Tags.AllTags())
 		{
-			int count = MonoBehaviorSingleton<GameObjectPool>.Instance.FindByTag(item).Count;
-			int num = GameObject.FindGameObjectsWithTag(item).Length;
+			int poolCount = MonoBehaviorSingleton<GameObjectPool>.Instance.FindByTag(tagName).Count;
+			int sceneCount = GameObject.FindGameObjectsWithTag(tagName).Length;
 			// A tag the pool tracks nothing for is not reported.
-			if (count != num && count != 0)
+			if (poolCount != sceneCount && poolCount != 0)
 			{
-				Debug.LogError("Inconsistent object counts found for tag: " + item + ", GameObjectPool: " + count + ",  GameObject.FindByTag: " + num);
+				Debug.LogError("Inconsistent object counts found for tag: " + tagName + ", GameObjectPool: " + poolCount + ",  GameObject.FindByTag: " + sceneCount);
 			}
 		}
 		return false;
@@ -82,22 +82,22 @@ public class GameObjectPoolSanity : MonoBehaviour
 
 	private void PrintGameObjectPoolActiveCheck()
 	{
-		foreach (string item in Tags.AllTags())
+		foreach (string tagName in Tags.AllTags())
 		{
-			HashSet<GameObject> hashSet = MonoBehaviorSingleton<GameObjectPool>.Instance.FindByTag(item);
-			int num = 0;
-			foreach (GameObject item2 in hashSet)
+			HashSet<GameObject> pooledObjects = MonoBehaviorSingleton<GameObjectPool>.Instance.FindByTag(tagName);
+			int inactiveCount = 0;
+			foreach (GameObject pooledObject in pooledObjects)
 			{
 				// The pool's tag sets should hold only active objects; every inactive one found is
 				// counted and logged.
-				if (!item2.activeInHierarchy || !item2.activeSelf)
+				if (!pooledObject.activeInHierarchy || !pooledObject.activeSelf)
 				{
-					num++;
+					inactiveCount++;
 				}
 			}
-			if (num > 0)
+			if (inactiveCount > 0)
 			{
-				Debug.LogError("Found " + num + " " + item + " objects that are inactive in the GameObjectPool");
+				Debug.LogError("Found " + inactiveCount + " " + tagName + " objects that are inactive in the GameObjectPool");
 			}
 		}
 	}

@@ -405,9 +405,9 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
 
             if (!GameController.obstacleMovementController.Engaged)
                 if (Random.value < GameConstants.attackTimeSlowFraction) {
-                    EffectData testEffectData = EffectData.Trapezoid (GameConstants.attackTimeSlowScale, GameConstants.attackTimeSlowDuration, 0.9f);
+                    EffectData timeSlowData = EffectData.Trapezoid (GameConstants.attackTimeSlowScale, GameConstants.attackTimeSlowDuration, 0.9f);
 
-                    GameController.gameController.cameraEffectsController.RegisterTimeScaleMultiplier (testEffectData);
+                    GameController.gameController.cameraEffectsController.RegisterTimeScaleMultiplier (timeSlowData);
                 }
 
             // A response may keep the player facing its current order, in which case the swapping
@@ -445,9 +445,9 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
 
         if (!GameController.obstacleMovementController.Engaged) {
             if (Random.value < GameConstants.damageTimeSlowFraction) {
-                EffectData testEffectData = EffectData.Trapezoid (GameConstants.damageTimeSlowScale, GameConstants.damageTimeSlowDuration, 0.9f);
+                EffectData timeSlowData = EffectData.Trapezoid (GameConstants.damageTimeSlowScale, GameConstants.damageTimeSlowDuration, 0.9f);
 
-            GameController.gameController.cameraEffectsController.RegisterTimeScaleMultiplier (testEffectData);
+            GameController.gameController.cameraEffectsController.RegisterTimeScaleMultiplier (timeSlowData);
             }
 
             if (damage.Critical) {
@@ -539,17 +539,17 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
 
     public void AddSlowAndShakeIfPossible ()
     {
-        EffectData testEffectDataTime = EffectData.Trapezoid (GameConstants.damagedTimeSlowScale, GameConstants.damagedTimeSlowDuration, 0.9f);
-        EffectData testEffectDataShake = EffectData.Trapezoid (GameConstants.damagedShakeAmount, GameConstants.damagedShakeDuration, 1f);
+        EffectData timeSlowData = EffectData.Trapezoid (GameConstants.damagedTimeSlowScale, GameConstants.damagedTimeSlowDuration, 0.9f);
+        EffectData shakeData = EffectData.Trapezoid (GameConstants.damagedShakeAmount, GameConstants.damagedShakeDuration, 1f);
 
-        GameController.gameController.cameraEffectsController.RegisterTimeScaleMultiplier (testEffectDataTime);
-        GameController.gameController.cameraEffectsController.RegisterShakeIntensity (testEffectDataShake);
+        GameController.gameController.cameraEffectsController.RegisterTimeScaleMultiplier (timeSlowData);
+        GameController.gameController.cameraEffectsController.RegisterShakeIntensity (shakeData);
 
         // A new zoom is registered only after the previous one completes, so repeated hits don't
         // stack zooms. Time slow and shake always stack.
         if (hitWidthToken == null || hitWidthToken.Completed) {
-            EffectData testEffectDataZoom = EffectData.Trapezoid (GameConstants.damagedZoomWidth, GameConstants.damagedZoomDuration, 0.9f);
-            hitWidthToken = GameController.gameController.cameraEffectsController.RegisterWidth (testEffectDataZoom);
+            EffectData zoomData = EffectData.Trapezoid (GameConstants.damagedZoomWidth, GameConstants.damagedZoomDuration, 0.9f);
+            hitWidthToken = GameController.gameController.cameraEffectsController.RegisterWidth (zoomData);
         }
     }
 

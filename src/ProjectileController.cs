@@ -95,21 +95,21 @@ public class ProjectileController : ActorController
 	{
 		get
 		{
-			float num;
+			float speedMultiplier;
 			if (Direction < 0)
 			{
-				num = GameController.gameController.CurrentSegment.rightSpeedMultiplier;
+				speedMultiplier = GameController.gameController.CurrentSegment.rightSpeedMultiplier;
 			}
 			else
 			{
-				num = GameController.gameController.CurrentSegment.leftSpeedMultiplier;
+				speedMultiplier = GameController.gameController.CurrentSegment.leftSpeedMultiplier;
 			}
 			if (targetingPlayer)
 			{
 				// Incoming speed is divided down by the hero's reaction time. With
 				// defaultReactionTime 10 and ReactionTime 10 the factor is 10/20, so the
 				// projectile flies at half speed.
-				return projectileDefinition.speed * num * TimeScale * (float)User.Instance.CurrentHeroDefinition.defaultReactionTime / ((float)User.Instance.CurrentHeroDefinition.defaultReactionTime + ((ActorController)GameController.playerController).ReactionTime);
+				return projectileDefinition.speed * speedMultiplier * TimeScale * User.Instance.CurrentHeroDefinition.defaultReactionTime / (User.Instance.CurrentHeroDefinition.defaultReactionTime + GameController.playerController.ReactionTime);
 			}
 			return projectileDefinition.speed * TimeScale * GameController.playerController.DeflectedProjectileSpeedMultiplier;
 		}
@@ -146,30 +146,30 @@ public class ProjectileController : ActorController
 		}
 		// Starts half the source's depth ahead in the firing direction. Height is half the source
 		// height, unless an emit point is set; then only that point's y is used.
-		Vector3 position = ((!(source.projectileEmitPosition != null)) ? (source.CachedPosition + new Vector3((float)direction * source.Depth / 2f, source.Height / 2f, 0f)) : new Vector3(source.CachedPosition.x + (float)direction * source.Depth / 2f, source.projectileEmitPosition.transform.position.y, source.CachedPosition.z));
+		Vector3 position = ((!(source.projectileEmitPosition != null)) ? (source.CachedPosition + new Vector3(direction * source.Depth / 2f, source.Height / 2f, 0f)) : new Vector3(source.CachedPosition.x + direction * source.Depth / 2f, source.projectileEmitPosition.transform.position.y, source.CachedPosition.z));
 		GameObject gameObject = MonoBehaviorSingleton<GameObjectPool>.Instance.Retrieve(projectileDefinition.prefabName, position, projectileDefinition.name);
-		ProjectileController component = gameObject.GetComponent<ProjectileController>();
-		component.source = source;
-		component.targetingPlayer = targetingPlayer;
-		component.Direction = direction;
-		component.attackDamage = source.AttackDamage;
-		component.projectileSounds.Emit();
-		component.UpdateEffects();
+		ProjectileController projectile = gameObject.GetComponent<ProjectileController>();
+		projectile.source = source;
+		projectile.targetingPlayer = targetingPlayer;
+		projectile.Direction = direction;
+		projectile.attackDamage = source.AttackDamage;
+		projectile.projectileSounds.Emit();
+		projectile.UpdateEffects();
 		if (source is EnemyController)
 		{
-			component.gameObject.transform.localScale = Vector3.one * ((EnemyController)source).Scale;
+			projectile.gameObject.transform.localScale = Vector3.one * ((EnemyController)source).Scale;
 		}
 		// Projectiles aimed at the hero are reported as obstacles; the others are reported as hero
 		// projectiles.
-		if (component.targetingPlayer)
+		if (projectile.targetingPlayer)
 		{
-			Singleton<GameDispatch>.Instance.OnObstacleSpawned(component);
+			Singleton<GameDispatch>.Instance.OnObstacleSpawned(projectile);
 		}
 		else
 		{
-			Singleton<GameDispatch>.Instance.OnPlayerProjectileSpawned(component);
+			Singleton<GameDispatch>.Instance.OnPlayerProjectileSpawned(projectile);
 		}
-		return component;
+		return projectile;
 	}
 
 	protected override void Start()
@@ -183,25 +183,25 @@ public class ProjectileController : ActorController
 		base.FixedUpdate();
 		// Target for vertical homing: the hero when incoming. Otherwise it is the next obstacle
 		// ahead, skipping balls that move the same way and are not attacking enemies.
-		ActorController actorController = GameController.playerController;
+		ActorController homingTarget = GameController.playerController;
 		if (!targetingPlayer)
 		{
-			actorController = GameController.obstacleMovementController.NextObstacleInMyDirection(this);
-			while (actorController is BallController && ((BallController)actorController).actualDirection == actorController.Direction && !((BallController)actorController).attackingEnemies)
+			homingTarget = GameController.obstacleMovementController.NextObstacleInMyDirection(this);
+			while (homingTarget is BallController && ((BallController)homingTarget).actualDirection == homingTarget.Direction && !((BallController)homingTarget).attackingEnemies)
 			{
-				actorController = GameController.obstacleMovementController.NextObstacleInDirection(actorController, Direction);
+				homingTarget = GameController.obstacleMovementController.NextObstacleInDirection(homingTarget, Direction);
 			}
 		}
-		if (actorController != null && !actorController.Alive)
+		if (homingTarget != null && !homingTarget.Alive)
 		{
-			actorController = null;
+			homingTarget = null;
 		}
-		if (actorController != null)
+		if (homingTarget != null)
 		{
 			// Height may differ from the target's middle by at most a third of the horizontal gap.
 			// At 6 units away it stays within ±2, and this narrows as it closes in.
-			float num = Mathf.Abs(CachedPosition.x - actorController.CachedPosition.x) * projectileSlope;
-			base.transform.position = new Vector3(CachedPosition.x, Mathf.Clamp(CachedPosition.y, actorController.MidPosition.y - num, actorController.MidPosition.y + num), CachedPosition.z);
+			float maxHeightOffset = Mathf.Abs(CachedPosition.x - homingTarget.CachedPosition.x) * projectileSlope;
+			base.transform.position = new Vector3(CachedPosition.x, Mathf.Clamp(CachedPosition.y, homingTarget.MidPosition.y - maxHeightOffset, homingTarget.MidPosition.y + maxHeightOffset), CachedPosition.z);
 		}
 		// Remove deactivates the object at once, so a removed projectile stops here until the pool
 		// takes it back.
@@ -213,7 +213,7 @@ public class ProjectileController : ActorController
 		{
 			// Only movement pauses while tutorial actions are blocked; hit checks and removal
 			// still run.
-			CachedPosition += Vector3.right * (float)Direction * MoveSpeed * Time.deltaTime;
+			CachedPosition += Vector3.right * Direction * MoveSpeed * Time.deltaTime;
 		}
 		if (targetingPlayer)
 		{
@@ -250,12 +250,11 @@ public class ProjectileController : ActorController
 			ClampToTargetIfOverlapping(playerController);
 			return;
 		}
-		float num = playerController.EdgeInDirection(-Direction);
-		float num2 = CachedPosition.x - num;
+		float playerEdge = playerController.EdgeInDirection(-Direction);
+		float offsetFromEdge = CachedPosition.x - playerEdge;
 		// Mathf.Sign(0) is 1, so the explicit zero test is what catches exact contact when
 		// Direction is -1.
-		bool flag = Mathf.Sign(num2) == Mathf.Sign(Direction) || num2 == 0f;
-		if (flag)
+		if (Mathf.Sign(offsetFromEdge) == Mathf.Sign(Direction) || offsetFromEdge == 0f)
 		{
 			// DeflectProjectileChance acts as a probability: at 0.25 about one contact in four is
 			// deflected.
@@ -278,7 +277,7 @@ public class ProjectileController : ActorController
 		actorsToHit.Clear();
 		foreach (ActorController obstacle in GameController.obstacleMovementController.Obstacles)
 		{
-			if ((Object)obstacle == (Object)this)
+			if (obstacle == this)
 			{
 				continue;
 			}
@@ -314,20 +313,20 @@ public class ProjectileController : ActorController
 		}
 		// Applied after the scan, so any removal a hit causes happens outside the enumeration of
 		// Obstacles.
-		foreach (ActorController item in actorsToHit)
+		foreach (ActorController actorToHit in actorsToHit)
 		{
-			DealDamage(AttackDamage, item);
+			DealDamage(AttackDamage, actorToHit);
 			// Recording the id stops the same target being hit again on later steps of this
 			// flight.
-			previousTargets.Add(item.uniqueId);
+			previousTargets.Add(actorToHit.uniqueId);
 		}
 	}
 
 	public override Dictionary<ResetPriority, VoidReset> PrioritizedResetFunctions()
 	{
-		Dictionary<ResetPriority, VoidReset> dictionary = base.PrioritizedResetFunctions();
-		dictionary.Add(ResetPriority.ProjectileController, Reset);
-		return dictionary;
+		Dictionary<ResetPriority, VoidReset> resetFunctions = base.PrioritizedResetFunctions();
+		resetFunctions.Add(ResetPriority.ProjectileController, Reset);
+		return resetFunctions;
 	}
 
 	/// <summary>
@@ -343,15 +342,13 @@ public class ProjectileController : ActorController
 	{
 		Color color = Color.white;
 		color = ((!targetingPlayer) ? damageEnemyColor : damagePlayerColor);
-		TrailRenderer[] array = trailRenderers;
-		foreach (TrailRenderer trailRenderer in array)
+		foreach (TrailRenderer trailRenderer in trailRenderers)
 		{
 			// Renderer.material gives each trail its own material instance; the shader needs a
 			// _TintColor property.
 			trailRenderer.material.SetColor("_TintColor", color);
 		}
-		ParticleSystem[] array2 = coloredParticleSystems;
-		foreach (ParticleSystem particleSystem in array2)
+		foreach (ParticleSystem particleSystem in coloredParticleSystems)
 		{
 			particleSystem.startColor = color;
 			// Restarting makes newly emitted particles use the new colour straight away.
