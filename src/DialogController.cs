@@ -22,7 +22,7 @@ public class DialogController : MonoBehaviour
 	public static T Get<T>(string prefabName = null) where T : Component
 	{
 		GameObject prefab = Resources.Load<GameObject>(prefabName ?? typeof(T).Name);
-		GameObject instance = (GameObject)Object.Instantiate(prefab);
+		GameObject instance = Object.Instantiate(prefab);
 		T component = instance.GetComponent<T>();
 
 		if (component is DialogController)

@@ -41,7 +41,7 @@ public class ItemScrollController : MonoBehaviour, IScrollDelegate
 	public GameObject CreateCellAtIndex(int index)
 	{
 		DropDetail dropDetail = dropDetails[index];
-		GameObject cell = (GameObject)Object.Instantiate(Resources.Load<GameObject>("ItemScrollCell"));
+		GameObject cell = Object.Instantiate(Resources.Load<GameObject>("ItemScrollCell"));
 
 		cell.GetComponentInChildren<Image>().sprite = Utility.LoadSprite(dropDetail.ItemDefinition.iconName);
 

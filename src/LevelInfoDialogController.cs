@@ -343,8 +343,8 @@ public class LevelInfoDialogController : DialogController
 	{
 		MonoBehaviorSingleton<SoundController>.Instance.PlayAudioClip(Session.Sounds.levelInfoUpgrade);
 		
-		HeroDetailDialogController heroListDialogController = Get<HeroDetailDialogController>();
-		heroListDialogController.ShowWithHeroDefinition(User.Instance.CurrentHeroDefinition);
+		HeroDetailDialogController heroDetailDialogController = Get<HeroDetailDialogController>();
+		heroDetailDialogController.ShowWithHeroDefinition(User.Instance.CurrentHeroDefinition);
 	}
 	
 	public ItemPriceDefinition SelectedItemPriceDefinition

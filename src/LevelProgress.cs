@@ -61,16 +61,15 @@ public class LevelProgress
     /// </summary>
     public bool MasteredAllDifficulties()
     {
-        bool result = true;
         // An empty difficulty table leaves the loop unrun and returns true.
-        foreach (KeyValuePair<int, GameDifficultyDefinition> gameDifficultyDefinition in MetaData.Instance.gameDifficultyDefinitions)
+        foreach (KeyValuePair<int, GameDifficultyDefinition> pair in MetaData.Instance.gameDifficultyDefinitions)
         {
-            if (!Mastered(gameDifficultyDefinition.Key))
+            if (!Mastered(pair.Key))
             {
                 return false;
             }
         }
-        return result;
+        return true;
     }
 
     /// <summary>
@@ -78,15 +77,14 @@ public class LevelProgress
     /// </summary>
     public bool MasteredAnyDifficulty()
     {
-        bool result = false;
-        foreach (KeyValuePair<int, GameDifficultyDefinition> gameDifficultyDefinition in MetaData.Instance.gameDifficultyDefinitions)
+        foreach (KeyValuePair<int, GameDifficultyDefinition> pair in MetaData.Instance.gameDifficultyDefinitions)
         {
-            if (Mastered(gameDifficultyDefinition.Key))
+            if (Mastered(pair.Key))
             {
                 return true;
             }
         }
-        return result;
+        return false;
     }
 
     public bool Mastered(int gameDifficultyDefinitionId)
@@ -146,12 +144,12 @@ public class LevelProgress
     {
         get
         {
-            int num = 0;
+            int result = 0;
             foreach (LevelDifficultyProgress levelDifficultyProgress in difficulties.Values)
             {
-                num += levelDifficultyProgress.attempts;
+                result += levelDifficultyProgress.attempts;
             }
-            return num;
+            return result;
         }
     }
 }

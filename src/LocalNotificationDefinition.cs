@@ -100,16 +100,16 @@ public class LocalNotificationDefinition
         get
         {
             System.DateTime dateTime = System.DateTime.Now.AddSeconds(Delay);
-            int num = dateTime.Hour * 3600 + dateTime.Minute * 60 + dateTime.Second;
+            int secondsSinceMidnight = dateTime.Hour * 3600 + dateTime.Minute * 60 + dateTime.Second;
             // A window that does not wrap, such as 3600 to 7200, must hold the time between its
             // ends.
             if (silentEndTime > silentStartTime)
             {
-                return num < silentEndTime && num > silentStartTime;
+                return secondsSinceMidnight < silentEndTime && secondsSinceMidnight > silentStartTime;
             }
             // A wrapping window, such as 21:00 to 09:00, holds times after the start or before the
             // end; the end points themselves are not silent.
-            return num < silentEndTime || num > silentStartTime;
+            return secondsSinceMidnight < silentEndTime || secondsSinceMidnight > silentStartTime;
         }
     }
 }

@@ -142,7 +142,7 @@ public class RegionDefinition
 				return 0;
 			}
 
-			return LevelDefinitions.Count * 3;
+			return LevelDefinitions.Count * LevelProgress.MaxStars;
 		}
 	}
 

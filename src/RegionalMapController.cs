@@ -93,8 +93,7 @@ public class RegionalMapController : MonoBehaviour
     {
         get
         {
-            var user = User.Settings;
-            var levelDefinition = user.LastSelectedLevelDefinition(Session.GameDifficultyDefinition);
+            var levelDefinition = User.Settings.LastSelectedLevelDefinition(Session.GameDifficultyDefinition);
             if (levelDefinition != null && levelDefinition.RegionDefinition == Session.RegionDefinition)
             {
                 return levelDefinition;
@@ -217,15 +216,15 @@ public class RegionalMapController : MonoBehaviour
         {
             var regionDefinition = UnlockListener.RecentlyUnlockedRegionDefinitions.AnyElement();
             var controller = DialogController.Get<GenericDialogController>("GenericStarburstDialog");
-            VoidDelegate action = () =>
+            VoidDelegate showDialog = () =>
             {
                 VoidDelegate goToWorldMap = () => NavigationUtility.GoToWorldMap();
                 var message = StringUtility.Localize("_region_unlocked_new_area_info", regionDefinition.LongDisplayName);
                 var localizedButtonText = StringUtility.Localize("_region_unlocked_new_area_button");
                 controller.ShowWithMessage(message, localizedButtonText, goToWorldMap);
             };
-            var action1 = new DialogExecutable(controller, action);
-            MonoBehaviorSingleton<ExecuteQueue>.Instance.Enqueue(action1);
+            var dialogExecutable = new DialogExecutable(controller, showDialog);
+            MonoBehaviorSingleton<ExecuteQueue>.Instance.Enqueue(dialogExecutable);
         }
 
         if (UnlockListener.RecentlyUnlockedLevelDefinitions.ValueForKey(Session.RegionDefinition).ValueForKey(Session.GameDifficultyDefinition) != null)

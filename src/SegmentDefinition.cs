@@ -118,14 +118,14 @@ public class SegmentDefinition
     /// </summary>
     private void LoadEnemyDefinitions(List<Dictionary<string, float>> sequence)
     {
-        foreach (Dictionary<string, float> itemGroup in sequence)
+        foreach (Dictionary<string, float> enemyWeights in sequence)
         {
-            foreach (string itemName in itemGroup.Keys)
+            foreach (string enemyName in enemyWeights.Keys)
             {
-                EnemyDefinition definition = MetaData.Instance.enemyDefinitions.ValueForKey(itemName);
-                if (definition != null)
+                EnemyDefinition enemyDefinition = MetaData.Instance.enemyDefinitions.ValueForKey(enemyName);
+                if (enemyDefinition != null)
                 {
-                    _enemyDefinitions.Add(definition);
+                    _enemyDefinitions.Add(enemyDefinition);
                 }
             }
         }

@@ -135,23 +135,23 @@ public class Sounds : MonoBehaviour
 	/// </summary>
 	public HashSet<string> SoundStrings()
 	{
-		HashSet<string> hashSet = new HashSet<string>();
+		HashSet<string> soundStrings = new HashSet<string>();
 		FieldInfo[] fields = GetType().GetFields();
 		foreach (FieldInfo fieldInfo in fields)
 		{
 			if (fieldInfo.FieldType == typeof(List<AudioClip>))
 			{
-				List<AudioClip> list = fieldInfo.GetValue(this) as List<AudioClip>;
-				if (list == null)
+				List<AudioClip> audioClips = fieldInfo.GetValue(this) as List<AudioClip>;
+				if (audioClips == null)
 				{
 					continue;
 				}
-				foreach (AudioClip item in list)
+				foreach (AudioClip clip in audioClips)
 				{
 					// Unity's == null also treats unassigned and destroyed clips as null.
-					if (!(item == null))
+					if (!(clip == null))
 					{
-						hashSet.Add(item.name);
+						soundStrings.Add(clip.name);
 					}
 				}
 			}
@@ -160,10 +160,10 @@ public class Sounds : MonoBehaviour
 				AudioClip audioClip = fieldInfo.GetValue(this) as AudioClip;
 				if (!(audioClip == null))
 				{
-					hashSet.Add(audioClip.name);
+					soundStrings.Add(audioClip.name);
 				}
 			}
 		}
-		return hashSet;
+		return soundStrings;
 	}
 }

@@ -55,7 +55,7 @@ public class StoryBoardController : MonoBehaviorSingleton<StoryBoardController>
 	{
 		Debug.Log(string.Format("StoryBoard {0}", board.name));
 
-		GameObject boardObject = (GameObject)Object.Instantiate(Resources.Load<GameObject>(board.prefab));
+		GameObject boardObject = Object.Instantiate(Resources.Load<GameObject>(board.prefab));
 		boardObject.transform.SetParent(transform, false);
 		shownBoards[chain] = boardObject;
 

@@ -44,14 +44,14 @@ public class StoryBoardDefinition
             {
                 return true;
             }
-            foreach (string key in requiredHeroes)
+            foreach (string heroName in requiredHeroes)
             {
                 // Hero names absent from meta data are ignored, not treated as a blocker.
-                HeroDefinition heroDefinition = MetaData.Instance.heroDefinitions.ValueForKey(key);
+                HeroDefinition heroDefinition = MetaData.Instance.heroDefinitions.ValueForKey(heroName);
                 if (heroDefinition == null)
                 {
                 }
-                else if (!User.Instance.OwnsHero(key))
+                else if (!User.Instance.OwnsHero(heroName))
                 {
                     return false;
                 }

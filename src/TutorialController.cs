@@ -461,8 +461,8 @@ public class TutorialController : MonoBehaviorSingleton<TutorialController>
         }
         else if (tutorialDefinition.labelType == TutorialLabelType.playerHealth)
         {
-            PlayerHealthBarController goalMeter = FindObjectOfType<PlayerHealthBarController>();
-            currentLabelArrowDialogController.ShowForInGameLabelable(goalMeter, tutorialDefinition.labelText);
+            PlayerHealthBarController playerHealthBarController = FindObjectOfType<PlayerHealthBarController>();
+            currentLabelArrowDialogController.ShowForInGameLabelable(playerHealthBarController, tutorialDefinition.labelText);
             PlayerHealthHighlighted();
         }
         else if (tutorialDefinition.labelType == TutorialLabelType.comboMeter)

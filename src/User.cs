@@ -56,8 +56,8 @@ public class User
     /// Each event starts with an empty handler so it can be raised without a null check, even when
     /// nobody has subscribed.
     /// </summary>
-    public event ParameterItemDefinitionIntString ItemCountUpdated = delegate(ItemDefinition a, int b, string c) { };
-    public event ParameterItemDefinitionIntString ItemUsedUp = delegate(ItemDefinition a, int b, string c) { };
+    public event ParameterItemDefinitionIntString ItemCountUpdated = delegate(ItemDefinition item, int count, string category) { };
+    public event ParameterItemDefinitionIntString ItemUsedUp = delegate(ItemDefinition item, int count, string category) { };
     public event ParameterVoid MysteriesUpdated = delegate() { };
     public event ParameterVoid HeroUpsellMysteriesUpdated = delegate() { };
 
@@ -447,12 +447,12 @@ public class User
     public int BuyOrUpgradeHeroesCount {
         get {
             int count = 0;
-            foreach (var h in MetaData.Instance.heroDefinitions.Values) {
-                if (OwnsHero(h.name)) {
-                    if (heroProgresses[h.name].UpgradeCount > 0) {
+            foreach (var heroDefinition in MetaData.Instance.heroDefinitions.Values) {
+                if (OwnsHero(heroDefinition.name)) {
+                    if (heroProgresses[heroDefinition.name].UpgradeCount > 0) {
                         count += 1;
                     }
-                } else if (CanAffordPurchase(h.BuildPriceDefinition)) {
+                } else if (CanAffordPurchase(heroDefinition.BuildPriceDefinition)) {
                     count += 1;
                 }
             }
